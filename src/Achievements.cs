@@ -1,0 +1,28 @@
+/// <summary>
+/// Values are implicit and follow order, so inserting a member renumbers every member after it.
+/// </summary>
+public enum Achievements
+{
+    LEAVE_STONES_3,
+    BUY_ITEMS_5,
+    EQUIP_FULL_SET,
+    THREE_STARS_LEVEL_COMPLETE_35,
+    THREE_STARS_LEVEL_COMPLETE_ALL,
+    LEVEL_14_2_LEVERS,
+    ATTACK_MOUSE_100,
+    HIDDEN_OBJECTS_10,
+    BONUS_LEVEL_COMPLETE,
+    THREE_STARS_BONUS_LEVEL_COMPLETE,
+    DEVELOPER_RECORD_BONUS,
+
+    ACHIEVEMENTS_5,
+    DEVELOPER_RECORD_5,
+    REMOVE_WARRIOR_5,
+    RUNNING_UNIT_3,
+    ACTIVATE_PORTAL_3,
+    BRIDGES_10,
+    MOUSE_EAT_RESOURCE_50,
+    FOUR_BONUS_LEVELS_COMPLETE,
+    SOLVE_EPIC_MAZE,
+    USE_SANDGLASS,
+}

@@ -1,0 +1,8 @@
+namespace Level.Dialogs
+{
+    public enum DialogEventType { Show, Hide }
+    /// <summary>
+    /// Default is 0 here, while Level.Tutorial.Position starts with Left.
+    /// </summary>
+    public enum Position { Default, Left, Right }
+}

@@ -1,0 +1,7 @@
+namespace Level
+{
+    /// <summary>
+    /// The only member, so it equals the default value.
+    /// </summary>
+    public enum MouseEventType { Eated }
+}
