@@ -1,0 +1,16 @@
+// Stand-in for UnityEngine's Keyframe (the Unity engine is not part of this repo).
+namespace UnityEngine
+{
+    public struct Keyframe
+    {
+        public Keyframe(float time, float value)
+        {
+            this.time = time;
+            this.value = value;
+        }
+
+        public float time { get; set; }
+
+        public float value { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for UnityEngine's Bounds (the Unity engine is not part of this repo).
+namespace UnityEngine
+{
+    public struct Bounds
+    {
+        public Bounds(Vector3 center, Vector3 size)
+        {
+            this.center = center;
+            this.size = size;
+        }
+
+        public Vector3 center { get; }
+
+        public Vector3 size { get; }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine's ParticleSystem (the Unity engine is not part of this repo).
+namespace UnityEngine
+{
+    public sealed class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+
+        public void Play() => isPlaying = true;
+    }
+}

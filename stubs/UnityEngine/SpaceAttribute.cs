@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine's SpaceAttribute (the Unity engine is not part of this repo).
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
+    public class SpaceAttribute : PropertyAttribute
+    {
+    }
+}

@@ -1,0 +1,21 @@
+// Stand-in for UnityEngine's Sprite (the Unity engine is not part of this repo).
+namespace UnityEngine
+{
+    public sealed class Sprite : Object
+    {
+        private Sprite()
+        {
+        }
+
+        public Texture2D texture { get; private set; }
+
+        public Rect rect { get; private set; }
+
+        public Vector2 pivot { get; private set; }
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+        {
+            return new Sprite { texture = texture, rect = rect, pivot = pivot };
+        }
+    }
+}
