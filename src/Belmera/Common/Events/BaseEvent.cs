@@ -1,0 +1,19 @@
+namespace Belmera.Common.Events
+{
+    public abstract class BaseEvent<TSubtype, TTarget> : IEvent
+    {
+        public TSubtype EventSubtype { get; protected set; }
+
+        public TTarget Target { get; protected set; }
+
+        protected BaseEvent()
+        {
+        }
+
+        protected BaseEvent(TSubtype subtype, TTarget target)
+        {
+            EventSubtype = subtype;
+            Target = target;
+        }
+    }
+}

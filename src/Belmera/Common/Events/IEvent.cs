@@ -1,0 +1,6 @@
+namespace Belmera.Common.Events
+{
+    public interface IEvent
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Belmera.Common.Localization
+{
+    [AttributeUsage(AttributeTargets.Field)]
+    public class LocalizationKeyAttribute : Attribute
+    {
+    }
+}

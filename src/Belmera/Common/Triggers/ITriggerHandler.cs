@@ -1,0 +1,9 @@
+namespace Belmera.Common.Triggers
+{
+    public interface ITriggerHandler
+    {
+        void Start();
+
+        void Stop();
+    }
+}

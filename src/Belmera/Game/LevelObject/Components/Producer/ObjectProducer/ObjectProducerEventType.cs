@@ -1,0 +1,10 @@
+namespace Belmera.Game.LevelObject.Components.Producer.ObjectProducer
+{
+    public enum ObjectProducerEventType
+    {
+        ProductionStarted,
+        DescribeStart,
+        DescribeEnd,
+        ProgressChanged
+    }
+}

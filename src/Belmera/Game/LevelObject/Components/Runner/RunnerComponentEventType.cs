@@ -1,0 +1,7 @@
+namespace Belmera.Game.LevelObject.Components.Runner
+{
+    public enum RunnerComponentEventType
+    {
+        HasRun
+    }
+}

@@ -1,0 +1,7 @@
+namespace Belmera.Game.LevelObject
+{
+    public enum LevelObjectEventType
+    {
+        StateChanged
+    }
+}

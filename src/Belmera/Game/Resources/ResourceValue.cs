@@ -1,0 +1,11 @@
+using System;
+
+namespace Belmera.Game.Resources
+{
+    [Serializable]
+    public class ResourceValue
+    {
+        public Resource Resource;
+        public float Count;
+    }
+}

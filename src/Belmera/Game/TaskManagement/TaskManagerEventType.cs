@@ -1,0 +1,7 @@
+namespace Belmera.Game.TaskManagement
+{
+    public enum TaskManagerEventType
+    {
+        TaskCompleted
+    }
+}
