@@ -80,6 +80,7 @@ namespace UnityEngine
                 return _transform;
             }
             var component = (Component)Activator.CreateInstance(componentType, true);
+            FillSerializedFields(component);
             Attach(component);
             if (component is MonoBehaviour mb && activeInHierarchy)
             {

@@ -10,6 +10,32 @@ namespace UnityEngine
 {
     public class Object
     {
+        // Unity's serializer never leaves a serialized string, list, array or [Serializable] class field null.
+        internal static void FillSerializedFields(object target)
+        {
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            for (Type t = target.GetType(); t != null && t != typeof(Object); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(flags))
+                {
+                    Type ft = f.FieldType;
+                    if (f.IsInitOnly || f.IsNotSerialized || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.GetValue(target) != null)
+                    {
+                        continue;
+                    }
+                    object value = ft == typeof(string) ? ""
+                        : ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0)
+                        : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? Activator.CreateInstance(ft)
+                        : ft.IsClass && !ft.IsAbstract && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
+                          && ft.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(ft) : null;
+                    if (value != null)
+                    {
+                        f.SetValue(target, value);
+                    }
+                }
+            }
+        }
+
         private static int s_lastInstanceId;
 
         private int _instanceId = Interlocked.Increment(ref s_lastInstanceId);

@@ -11,6 +11,7 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(Type type)
         {
             var instance = (ScriptableObject)Activator.CreateInstance(type, true);
+            FillSerializedFields(instance);
             instance.Send("Awake");
             instance.Send("OnEnable");
             return instance;
