@@ -2,7 +2,6 @@ using System.Buffers;
 using System.Collections;
 using Level;
 using UnityEngine;
-using UnityEngine.PlayerLoop;
 
 public class AdvancedHighlight : Highlight
 {
@@ -124,10 +123,12 @@ public class AdvancedHighlight : Highlight
     protected override void StartHighlight()
     {
         base.StartHighlight();
+        ShowAdvancedMaterial();
     }
 
     protected override void StopHighlight()
     {
+        HideAdvancedMaterial();
         base.StopHighlight();
     }
 }

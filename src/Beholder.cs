@@ -37,7 +37,7 @@ public class Beholder : MonoBehaviour
             return;
         }
 
-        if (levelObjectEvent.EventSubtype != LevelObjectEventType.ChangeState)
+        if (levelObjectEvent.EventSubtype != LevelObjectEventType.StateChanged)
         {
             return;
         }

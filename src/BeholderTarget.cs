@@ -101,7 +101,7 @@ public class BeholderTarget : MonoBehaviour
         if (bonusEvent.Target!=shieldBonus)
             return;
 
-        isShield = bonusEvent.EventSubtype == BonusEventType.Add;
+        isShield = bonusEvent.EventSubtype == BonusEventType.Activated;
     }
 
     public void Catch()

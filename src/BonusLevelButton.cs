@@ -32,6 +32,7 @@ public class BonusLevelButton : MonoBehaviour ,IPointerEnterHandler
 
     private void Start()
     {
+        _button = GetComponent<Button>();
         // Without a meta resource set, interactability is left as it is.
         if (_metaResource != null)
         {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Level.ContextMenu;
 using UnityEngine;
-using UnityEngine.UIElements;
 
 /// <summary>
 /// Places active children evenly on a circle each time the context menu opens.

@@ -6,7 +6,7 @@ public class ComicsButton : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
     public void OnPointerEnter(PointerEventData eventData)
     {
 		// The tooltip shown is keyed by the string "UI_show_comics".
-		Belmera.Utils.Singleton.SceneSingleton<Level.Tooltip>.Instance.Show("UI_show_comics", gameObject);
+		Belmera.Utils.Singleton.SceneSingleton<Level.Tooltip>.Instance.Show(Belmera.Common.Localization.LocalizationManager.Instance.GetString("UI_show_comics"), gameObject);
     }
 
     public void OnPointerExit(PointerEventData eventData)

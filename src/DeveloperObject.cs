@@ -1,6 +1,5 @@
 using UnityEngine;
 using Belmera.Utils.Singleton;
-using Belmera.Game.Timer;
 using Belmera.Common.Events;
 
 public class DeveloperObject : MonoBehaviour

@@ -1,11 +1,7 @@
 using System;
-using Award;
 using Belmera.Common.Events;
 using Belmera.Common.Profiles;
-using Belmera.Game.Decoration;
-using Belmera.Game.Interactive;
 using Belmera.Game.Level;
-using Belmera.Game.Quest;
 using Belmera.Game.Sorting;
 using Belmera.Utils.Singleton;
 using UnityEngine;

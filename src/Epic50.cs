@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Belmera.Game.FollowPath;
-using Belmera.Game.Pathfinding;
 using Belmera.Game.Sorting;
 using Belmera.Utils.Singleton;
 using UnityEngine;

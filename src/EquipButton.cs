@@ -17,7 +17,7 @@ public class EquipButton : MonoBehaviour
     [SerializeField] private TextMeshProUGUI priceText;
     [SerializeField] private GameObject priceTag;
     private Profile.MegaraPlayerProfile profile;
-    private Shop shop;
+    private ShopWindow shop;
     public EquipItem EquipItem { get => equipItem; set => equipItem = value; }
     
     private void Start()
@@ -26,7 +26,7 @@ public class EquipButton : MonoBehaviour
         EquipItem.BuyHandler += OnItemBought;
 
         profile = SceneSingleton<Belmera.Common.Profiles.ProfileManager>.Instance.GetActiveProfile<Profile.MegaraPlayerProfile>();
-        shop = FindObjectOfType<Shop>();
+        shop = FindObjectOfType<ShopWindow>();
 
         // Called by hand to set the first icon and price tag, since no purchase event has fired
         // yet.
@@ -56,7 +56,7 @@ public class EquipButton : MonoBehaviour
 
     private void OnButtonClick()
     {
-        shop.Open(EquipItem);
+        shop.Show(EquipItem);
     }
 
     public void SetSelected()

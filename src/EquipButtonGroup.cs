@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Belmera.Common.Sound;
 using Belmera.Utils.Singleton;
 using UnityEngine;
 using UnityEngine.UI;

@@ -4,7 +4,6 @@ using Belmera.Game.Resources;
 using Belmera.Utils.Singleton;
 using Belmera.Game.Bonuses;
 using UnityEngine;
-using LevelContainer;
 using Profile;
 
 using Bonus = Belmera.Game.Bonuses.Bonus;

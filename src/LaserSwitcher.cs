@@ -40,7 +40,7 @@ public class LaserSwitcher : MonoBehaviour
     {
         if (obj.Target == levelObject)
         {
-            if (obj.EventSubtype == LevelObjectEventType.ChangeState)
+            if (obj.EventSubtype == LevelObjectEventType.StateChanged)
             {
                 CheckState();
             }

@@ -28,7 +28,7 @@ public class LevelObjectView : MonoBehaviour
     private void OnLevelObjectEvent(LevelObjectEvent obj)
     {
         // Only state changes of the assigned object update the label.
-        if (obj.EventSubtype != LevelObjectEventType.ChangeState)
+        if (obj.EventSubtype != LevelObjectEventType.StateChanged)
             return;
         if (obj.Target != levelObject)
             return;

@@ -39,7 +39,7 @@ public class LuckyWork : MonoBehaviour
             return;
 
         // Rolls only when the status change leaves the work started.
-        if (obj.EventSubtype == WorkComponentEventType.StatusChanged && obj.Target.WorkStarted)
+        if (obj.EventSubtype == WorkComponentEventType.WorkStartedChanged && obj.Target.WorkStarted)
         {
             Roll(obj.Target);
         }

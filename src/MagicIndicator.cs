@@ -1,8 +1,6 @@
 using Belmera.Common.Audio;
 using Belmera.Common.Events;
-using Belmera.Common.UI.ViewController;
 using Belmera.Game.Resources;
-using Belmera.Game.UI;
 using Belmera.Utils.Singleton;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,7 +1,5 @@
 using Belmera.Common.Localization;
-using Belmera.Common.MonoBehaviours;
 using Belmera.Game.Bonuses;
-using Belmera.Game.LevelObject.Components.SpineComponent;
 using Belmera.Game.LevelObject.Components.Work;
 using Belmera.Utils.Singleton;
 using TMPro;

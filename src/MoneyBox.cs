@@ -26,7 +26,7 @@ public class MoneyBox : MonoBehaviour
         {
             switch (obj.EventSubtype)
             {
-                case Belmera.Game.LevelObject.LevelObjectEventType.CurrentStateNameChanged:
+                case Belmera.Game.LevelObject.LevelObjectEventType.StateChanged:
                      if(levelObject.CurrentStateName == "Final")
                     {
                         SpawnPrefabs();

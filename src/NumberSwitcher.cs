@@ -44,7 +44,7 @@ public class NumberSwitcher : MonoBehaviour
     {
         if (obj.Target == levelObject)
         {
-            if (obj.EventSubtype == LevelObjectEventType.ChangeState)
+            if (obj.EventSubtype == LevelObjectEventType.StateChanged)
             {
 		        CheckState();
             }

@@ -74,12 +74,9 @@ public class Options : Window
     
     public void OnFullscreenChange()
     {
-        // This save runs before the new fullscreen value is assigned, so that value is written
-        // only by a later save.
-        ProfileManager.Instance.SetActiveProfile<MegaraPlayerProfile>(ProfileManager.Instance.GetActiveProfile<MegaraPlayerProfile>().PlayerName);
-        
         var fullscreenChanged = ProfileManager.Instance.GetActiveProfile<MegaraPlayerProfile>().Fullscreen != _fullscreenToggle.isOn;
         ProfileManager.Instance.GetActiveProfile<MegaraPlayerProfile>().Fullscreen = _fullscreenToggle.isOn;
+        ProfileManager.Instance.SetActiveProfile<MegaraPlayerProfile>(ProfileManager.Instance.GetActiveProfile<MegaraPlayerProfile>().PlayerName);
         
         // Screen size is rechecked only on a real change, avoiding a needless screen flash.
         if(!fullscreenChanged) return;

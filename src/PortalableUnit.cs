@@ -69,7 +69,7 @@ public class PortalableUnit : MonoBehaviour
         // Only runner speed bonuses affect the state.
         if (!(obj.Target is RunnerSpeedBonus)) return;
 
-        if (obj.EventSubtype == BonusEventType.BonusOn)
+        if (obj.EventSubtype == BonusEventType.Activated)
         {
             switch (State)
             {

@@ -80,13 +80,13 @@ public class SlowableUnit : MonoBehaviour
     {
         if (obj.Target == shieldBonus)
         {
-            isShield = obj.EventSubtype == BonusEventType.Add;
+            isShield = obj.EventSubtype == BonusEventType.Activated;
         }
         // Add and remove of a runner speed bonus only flip the boosted flag; the speed itself is
         // not set here.
         if (obj.Target is RunnerSpeedBonus)
         {
-            if (obj.EventSubtype == BonusEventType.Add)
+            if (obj.EventSubtype == BonusEventType.Activated)
             {
                 switch (State)
                 {

@@ -59,7 +59,7 @@ public class SplashManager : MonoBehaviour
 
         yield return null;
         Debug.LogError(LocalizationManager.Instance.GetString("application_name"));
-        ScreensizeManager.SetWindowTitle(LocalizationManager.Instance.GetString("application_name"));
+        WindowsSetTitle.SetWindowTitle(LocalizationManager.Instance.GetString("application_name"));
     }
 
     private void Start()
@@ -112,7 +112,7 @@ public class SplashManager : MonoBehaviour
             splash.Image = Sprite.Create(t, new Rect(0, 0, t.width, t.height), Vector2.zero);
         }
 
-        StartCoroutine(ShowNextSplash());
+        _splashCoroutine = StartCoroutine(ShowNextSplash());
     }
 
     /// <summary>

@@ -28,7 +28,7 @@ public class SwitcherComponent : MonoBehaviour
     /// </summary>
     private void OnTaskEvent(TaskInQueueEvent taskInQueueEvent)
     {
-        if (taskInQueueEvent.EventSubtype == TaskManagerEventType.Complete && taskInQueueEvent.Target.Task == turnOff)
+        if (taskInQueueEvent.EventSubtype == TaskManagerEventType.TaskCompleted && taskInQueueEvent.Target.Task == turnOff)
         {
             TurnOff(taskInQueueEvent.Target);
         }

@@ -6,7 +6,6 @@ using Belmera.Game.TaskManagement;
 using Belmera.Utils.Singleton;
 using Unity;
 using UnityEngine;
-using UnityEngine.AI;
 
 // ReSharper disable once CheckNamespace
 public class HelicopterComponent: MonoBehaviour
@@ -47,7 +46,7 @@ public class HelicopterComponent: MonoBehaviour
     /// </summary>
     void OnTaskEvent(TaskInQueueEvent taskInQueueEvent)
     {
-        if(taskInQueueEvent.EventSubtype == TaskManagerEventType.TaskFinished)
+        if(taskInQueueEvent.EventSubtype == TaskManagerEventType.TaskCompleted)
             if (taskInQueueEvent.Target.Task == collectVictimTask)
             {
                 PickUp(taskInQueueEvent.Target);

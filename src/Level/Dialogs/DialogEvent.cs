@@ -1,6 +1,16 @@
+using Belmera.Common.Events;
+
 namespace Level.Dialogs
 {
     public enum DialogEventType { Show, Hide }
+
+    public class DialogEvent : BaseEvent<DialogEventType, DialogsUI>
+    {
+        public DialogEvent(DialogEventType eventType, DialogsUI target) : base(eventType, target)
+        {
+        }
+    }
+
     /// <summary>
     /// Default is 0 here, while Level.Tutorial.Position starts with Left.
     /// </summary>

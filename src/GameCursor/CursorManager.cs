@@ -1,0 +1,25 @@
+using Belmera.Common.Profiles;
+using Belmera.Utils.Singleton;
+using Profile;
+using UnityEngine;
+
+namespace GameCursor
+{
+    /// <summary>
+    /// Shows the game's own cursor unless the profile asks for the system one.
+    /// </summary>
+    public class CursorManager : SceneSingleton<CursorManager>
+    {
+        [SerializeField] private GameObject _customCursor;
+
+        private void Start()
+        {
+            UpdateSystemCursor();
+        }
+
+        public void UpdateSystemCursor()
+        {
+            _customCursor.SetActive(!ProfileManager.Instance.GetActiveProfile<MegaraPlayerProfile>().SystemCursor);
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using Belmera.Common.Events;
+using Belmera.Common.Profiles;
+using Profile;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Map
+{
+    /// <summary>
+    /// A level's button on the map, open once the level named in ActiveAfterLevel is complete.
+    /// </summary>
+    public class LevelCheck : MonoBehaviour
+    {
+        [SerializeField] private string _activeAfterLevel;
+
+        public Button Button { get; private set; }
+        public string ActiveAfterLevel => _activeAfterLevel;
+
+        private void Awake()
+        {
+            Button = GetComponent<Button>();
+        }
+
+        private void Start()
+        {
+            EventManager.Instance.AddEventListener<LevelUnlockEvent>(OnLevelUnlock);
+            OnLevelUnlock();
+        }
+
+        private void OnDestroy()
+        {
+            EventManager.Instance?.RemoveEventListener<LevelUnlockEvent>(OnLevelUnlock);
+        }
+
+        protected virtual void OnLevelUnlock(LevelUnlockEvent levelUnlockEvent = null)
+        {
+            Button.interactable = ProfileManager.Instance.GetActiveProfile<MegaraPlayerProfile>()
+                .GetLevelResult(_activeAfterLevel).Complete;
+        }
+    }
+}

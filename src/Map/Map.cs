@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Map
+{
+    public class Map : MonoBehaviour
+    {
+        [SerializeField] private ScrollRect _scrollRect;
+
+        /// <summary>
+        /// Stops the scrolling and the buttons on the map.
+        /// </summary>
+        public void Lock()
+        {
+            _scrollRect.enabled = false;
+            foreach (var button in GetComponentsInChildren<Button>())
+            {
+                button.interactable = false;
+            }
+        }
+    }
+}
