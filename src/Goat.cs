@@ -35,8 +35,8 @@ public class Goat : MonoBehaviour
     {
         levelObject = GetComponent<LevelObject>();
         // A goat starting in any state other than Idle is treated as already in the air, so Update
-        // will not start a new jump.
-        isGrounded = levelObject.CurrentStateName == "Idle";   
+        // will not start a new jump; before its object enters its first state (in Start) it is grounded.
+        isGrounded = levelObject.CurrentStateName == null || levelObject.CurrentStateName == "Idle";   
     }
 
     private void Start()
