@@ -194,8 +194,9 @@ namespace UnityEngine
         {
             foreach (Component c in go._components.ToArray())
             {
-                DestroyComponent(c);
+                DestroyComponent(c, false);
             }
+            go._components.RemoveAll(c => !(c is Transform));
             foreach (Transform child in go._transform.ChildrenSnapshot())
             {
                 if (!child.gameObject._destroyed)
@@ -207,7 +208,8 @@ namespace UnityEngine
             EngineHost.GameObjects.Remove(go);
         }
 
-        internal static void DestroyComponent(Component c)
+        // Siblings stay reachable by GetComponent until every component of a destroyed object had its OnDestroy.
+        internal static void DestroyComponent(Component c, bool detach = true)
         {
             if (c._destroyed)
             {
@@ -219,7 +221,7 @@ namespace UnityEngine
             }
             c._destroyed = true;
             EngineHost.Components.Remove(c);
-            if (!(c is Transform))
+            if (detach && !(c is Transform))
             {
                 c.gameObject._components.Remove(c);
             }
