@@ -19,7 +19,6 @@ namespace DG.Tweening
         internal void Insert(float time, Tween tween)
         {
             DOTween.Unregister(tween);
-            tween.sequenceParent = this;
             AddEntry(new Entry { Time = time, Tween = tween });
             _lastInsertTime = time;
             duration = Math.Max(duration, (float)(time + tween.FullDuration));

@@ -11,7 +11,6 @@ namespace DG.Tweening
         internal bool isRelative;
         internal bool started;
         internal bool killed;
-        internal Sequence sequenceParent;
         internal double elapsed;
 
         internal Tween()

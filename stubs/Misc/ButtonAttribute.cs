@@ -12,9 +12,6 @@ namespace EasyButtons
 
         public ButtonAttribute(string name)
         {
-            Name = name;
         }
-
-        public string Name { get; }
     }
 }

@@ -21,19 +21,15 @@ namespace UnityEngine
 
         public static List<string> Logs { get; } = new List<string>();
 
-        public static bool Echo { get; set; }
+        internal const int ScreenWidth = 1920;
 
-        public static int ScreenWidth { get; set; } = 1920;
-
-        public static string ProductName { get; set; } = "Program";
+        internal const string ProductName = "Program";
 
         public static Dictionary<string, int> PlayerPrefs { get; } = new Dictionary<string, int>();
 
         public static string ActiveScene { get; private set; } = "";
 
         public static float Time => UnityEngine.Time.time;
-
-        public static float RealTime => UnityEngine.Time.realtimeSinceStartup;
 
         internal static string StreamingAssetsPath { get; private set; } =
             Path.Combine(Environment.CurrentDirectory, "StreamingAssets");
@@ -168,19 +164,11 @@ namespace UnityEngine
         internal static void Log(string entry)
         {
             Logs.Add(entry);
-            if (Echo)
-            {
-                Console.WriteLine(entry);
-            }
         }
 
         internal static void LogException(Exception e)
         {
             Log($"Exception: {e.GetType().Name}: {e.Message}");
-            if (Echo)
-            {
-                Console.WriteLine(e.StackTrace);
-            }
         }
 
         private static void LoadSceneNow(string name)

@@ -90,17 +90,6 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             var result = new List<T>();
-            if (typeof(T) == typeof(GameObject))
-            {
-                foreach (GameObject go in EngineHost.GameObjects)
-                {
-                    if (go.activeInHierarchy)
-                    {
-                        result.Add(go as T);
-                    }
-                }
-                return result.ToArray();
-            }
             foreach (Component c in EngineHost.Components)
             {
                 if (c is T t && !c._destroyed && c.gameObject.activeInHierarchy)
@@ -115,11 +104,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return Clone(original, t =>
-            {
-                t.position = position;
-                t.rotation = rotation;
-            });
+            return Clone(original, t => t.position = position);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent)
@@ -128,7 +113,6 @@ namespace UnityEngine
             return Clone(original, t =>
             {
                 t.position = position;
-                t.rotation = rotation;
                 t.SetParentInternal(parent);
             });
         }

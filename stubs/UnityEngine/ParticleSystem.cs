@@ -3,8 +3,8 @@ namespace UnityEngine
 {
     public sealed class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
-        public void Play() => isPlaying = true;
+        public void Play()
+        {
+        }
     }
 }

@@ -11,8 +11,6 @@ namespace UnityEngine
         {
         }
 
-        public static Shader Find(string name) => new Shader { name = name };
-
         public static int PropertyToID(string name)
         {
             lock (s_ids)

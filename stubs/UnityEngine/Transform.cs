@@ -8,7 +8,6 @@ namespace UnityEngine
         private readonly List<Transform> _children = new List<Transform>();
         private Transform _parent;
         private Vector3 _localPosition;
-        private Quaternion _localRotation = Quaternion.identity;
         private Vector3 _localScale = new Vector3(1, 1, 1);
 
         internal Transform()
@@ -25,12 +24,6 @@ namespace UnityEngine
         {
             get => _localPosition;
             set => _localPosition = value;
-        }
-
-        public Quaternion rotation
-        {
-            get => _localRotation;
-            set => _localRotation = value;
         }
 
         public Vector3 localScale
@@ -86,7 +79,6 @@ namespace UnityEngine
         internal virtual void CopyLocalFrom(Transform source)
         {
             _localPosition = source._localPosition;
-            _localRotation = source._localRotation;
             _localScale = source._localScale;
         }
 

@@ -5,15 +5,9 @@ namespace UnityEngine
     {
         public Rect(float x, float y, float width, float height)
         {
-            this.x = x;
-            this.y = y;
             this.width = width;
             this.height = height;
         }
-
-        public float x { get; }
-
-        public float y { get; }
 
         public float width { get; }
 
