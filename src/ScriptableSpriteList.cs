@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class ScriptableSpriteList : ScriptableObject
 {
-    [SerializeField] private List<Sprite> _spriteList = new List<Sprite>();
+    [SerializeField] private List<Sprite> _spriteList;
 
     public List<Sprite> SpriteList => _spriteList;
 }

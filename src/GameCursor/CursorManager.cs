@@ -5,9 +5,6 @@ using UnityEngine;
 
 namespace GameCursor
 {
-    /// <summary>
-    /// Shows the game's own cursor unless the profile asks for the system one.
-    /// </summary>
     public class CursorManager : SceneSingleton<CursorManager>
     {
         [SerializeField] private GameObject _customCursor;

@@ -1,10 +1,8 @@
+using System.Linq;
 using UnityEngine;
 
 namespace Level
 {
-    /// <summary>
-    /// Gives its sprites the highlight material while the mouse is over the object.
-    /// </summary>
     public class Highlight : MonoBehaviour
     {
         [SerializeField] private Material _highlightMaterial;
@@ -17,11 +15,7 @@ namespace Level
         protected virtual void Awake()
         {
             Renderers = GetComponentsInChildren<SpriteRenderer>();
-            _materials = new Material[Renderers.Length];
-            for (int i = 0; i < Renderers.Length; i++)
-            {
-                _materials[i] = Renderers[i].sharedMaterial;
-            }
+            _materials = Renderers.Select(spriteRenderer => spriteRenderer.sharedMaterial).ToArray();
         }
 
         private void OnMouseEnter()

@@ -3,9 +3,6 @@ using Belmera.Game.Resources;
 
 namespace Level
 {
-    /// <summary>
-    /// The game's level: it starts when the start button is clicked.
-    /// </summary>
     public class MegaraLevel : Belmera.Game.Level.Level
     {
         protected override void Awake()

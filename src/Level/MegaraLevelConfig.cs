@@ -14,7 +14,7 @@ namespace Level
         [SerializeField] private float _twoStarsTime;
         [SerializeField] private float _threeStarsTime;
         [SerializeField] private float _fourStarsTime;
-        [SerializeField] private List<Bonus> _restrictedBonuses = new List<Bonus>();
+        [SerializeField] private List<Bonus> _restrictedBonuses;
         [SerializeField] private Trigger _showClickToStartTrigger;
 
         public string LevelNum => _levelNum;

@@ -6,9 +6,6 @@ using UnityEngine;
 
 namespace Level
 {
-    /// <summary>
-    /// The scene's one tooltip, shown at the object that asked for it.
-    /// </summary>
     public class Tooltip : SceneSingleton<Tooltip>
     {
         [SerializeField] private GameObject _window;
@@ -21,10 +18,7 @@ namespace Level
             _window.SetActive(true);
         }
 
-        /// <summary>
-        /// A level's tooltip: the localized kind and the number in the scene name, so "level" and
-        /// "Level3" give "Level 3".
-        /// </summary>
+        // "level" and "Level3" give "Level 3".
         public void Show(string kind, string levelScene, GameObject owner)
         {
             var number = new string(levelScene.Where(char.IsDigit).ToArray());

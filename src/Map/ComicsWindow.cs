@@ -6,13 +6,11 @@ using UnityEngine;
 
 namespace Map
 {
-    /// <summary>
-    /// The comics on the map; its animation calls UpdateText for each next caption.
-    /// </summary>
+    // Its animation calls UpdateText for each next caption.
     public class ComicsWindow : MonoBehaviour
     {
         [SerializeField] private TextMeshProUGUI _text;
-        [SerializeField, LocalizationKey] private List<string> _captionKeys = new List<string>();
+        [SerializeField] private List<string> _captionKeys;
         [SerializeField] private AudioData _sound;
 
         private int _caption;

@@ -6,20 +6,12 @@ using UnityEngine.UI;
 
 namespace Map
 {
-    /// <summary>
-    /// A level's button on the map, open once the level named in ActiveAfterLevel is complete.
-    /// </summary>
     public class LevelCheck : MonoBehaviour
     {
         [SerializeField] private string _activeAfterLevel;
 
-        public Button Button { get; private set; }
+        public Button Button => GetComponent<Button>();
         public string ActiveAfterLevel => _activeAfterLevel;
-
-        private void Awake()
-        {
-            Button = GetComponent<Button>();
-        }
 
         private void Start()
         {

@@ -7,9 +7,6 @@ namespace Map
     {
         [SerializeField] private ScrollRect _scrollRect;
 
-        /// <summary>
-        /// Stops the scrolling and the buttons on the map.
-        /// </summary>
         public void Lock()
         {
             _scrollRect.enabled = false;

@@ -3,9 +3,7 @@ using Belmera.Common.Profiles;
 
 namespace Profile
 {
-    /// <summary>
-    /// The player's saved progress and settings; public properties, so the save writes and reads them.
-    /// </summary>
+    // Public properties, so the save writes and reads them.
     public class MegaraPlayerProfile : PlayerProfile
     {
         private const string DEFAULT_NAME = "Player";
@@ -18,9 +16,6 @@ namespace Profile
         public Dictionary<EquipPart, string> Equip { get; set; } = new Dictionary<EquipPart, string>();
         public Dictionary<string, LevelResult> LevelResults { get; set; } = new Dictionary<string, LevelResult>();
 
-        /// <summary>
-        /// Makes the saved profile active, or a new one when nothing is saved yet.
-        /// </summary>
         public static void Initialize()
         {
             if (ProfileManager.Instance.GetActiveProfile<MegaraPlayerProfile>() == null)
@@ -29,15 +24,12 @@ namespace Profile
             }
         }
 
-        /// <summary>
-        /// The level's result, kept from now on; an unplayed level gets an empty one.
-        /// </summary>
+        // An unplayed level gets an empty result, kept, so callers can fill it in.
         public LevelResult GetLevelResult(string levelScene)
         {
             if (!LevelResults.TryGetValue(levelScene, out var result))
             {
-                result = new LevelResult { LevelName = levelScene };
-                LevelResults[levelScene] = result;
+                LevelResults[levelScene] = result = new LevelResult();
             }
 
             return result;

@@ -459,7 +459,7 @@ namespace Program.Tests
             Assert.Equal("Canceled", unit.GetComponent<LevelObject>().CurrentStateName);
         }
 
-        private static List<T> Seen<T>() where T : IEvent
+        private static List<T> Seen<T>()
         {
             var seen = new List<T>();
             EventManager.Instance.AddEventListener<T>(seen.Add);

@@ -125,7 +125,8 @@ namespace Program.Tests
             profile.SoundVolume = 0.3f;
             profile.SystemCursor = true;
             var options = BuildOptions(out var cursor);
-            var audio = AudioManager.Instance;
+            var sound = AudioManager.Instance.PlaySound(null, Sound());
+            var music = AudioManager.Instance.GetComponent<AudioSource>();
 
             options.Show();
             Assert.Equal(0.3f, Control<Slider>(options, "_soundSlider").value);
@@ -141,14 +142,14 @@ namespace Program.Tests
             Control<Toggle>(options, "_cursorToggle").isOn = true;
             options.OnCursorChange();
             Assert.Equal((0.5f, 0.25f, false), (Saved().SoundVolume, Saved().MusicVolume, Saved().SystemCursor));
-            Assert.Equal((0.5f, 0.25f, true), (audio.SoundVolume, audio.MusicVolume, cursor.activeSelf));
+            Assert.Equal((0.5f, 0.25f, true), (sound.volume, music.volume, cursor.activeSelf));
 
             options.Discard();
             Scene.Frames(10);
 
             var saved = Saved();
             Assert.Equal((0.3f, 1f, true, true), (saved.SoundVolume, saved.MusicVolume, saved.SystemCursor, saved.Fullscreen));
-            Assert.Equal((0.3f, 1f, false, true), (audio.SoundVolume, audio.MusicVolume, cursor.activeSelf, Screen.fullScreen));
+            Assert.Equal((0.3f, 1f, false, true), (sound.volume, music.volume, cursor.activeSelf, Screen.fullScreen));
             Assert.Null(Window.CurrentWindow);
         }
 
@@ -240,6 +241,7 @@ namespace Program.Tests
         {
             Scene.WithManagers();
             var audio = Scene.Make<AudioManager>();
+            var musicSource = audio.GetComponent<AudioSource>();
             var click = Scene.Make<ButtonClickSound>("_audioData", Sound());
             var music = new AudioClip();
             Scene.Make<CustomSceneMusic>("_musicClip", music, "_musicVolume", 0.7f);
@@ -247,16 +249,16 @@ namespace Program.Tests
             AudioListener.volume = 0;
             Scene.Make<SoundEnable>();
             Assert.Equal(1f, AudioListener.volume);
-            int Playing() => audio.GetComponentsInChildren<AudioSource>().Count(s => s.isPlaying && s != audio.MusicSource);
+            int Playing() => audio.GetComponentsInChildren<AudioSource>().Count(s => s.isPlaying && s != musicSource);
             void NoResource() => EventManager.Instance.DispatchEvent(new NoResourceEvent(NoResourceEventType.NO_RESOURCE, null));
 
             click.OnPointerClick(null);
             Assert.Equal(1, Playing());
             Time.timeScale = 0;
             EngineHost.Run(0.46f);
-            Assert.False(audio.MusicSource.isPlaying);
+            Assert.False(musicSource.isPlaying);
             EngineHost.Run(0.06f);
-            Assert.Equal((music, 0.7f, true), (audio.MusicSource.clip, audio.MusicSource.volume, audio.MusicSource.isPlaying));
+            Assert.Equal((music, 0.7f, true), (musicSource.clip, musicSource.volume, musicSource.isPlaying));
             NoResource();
             NoResource();
             Assert.Equal(2, Playing());
@@ -301,7 +303,7 @@ namespace Program.Tests
             Assert.False(window.gameObject.activeSelf);
             EngineHost.Run(0.6f);
 
-            Assert.False(audio.MusicSource.isPlaying);
+            Assert.False(audio.GetComponent<AudioSource>().isPlaying);
         }
 
         private static Image BuildSplash(out SplashManager splash)
@@ -344,7 +346,7 @@ namespace Program.Tests
 
         private static MegaraPlayerProfile Saved()
         {
-            string file = Path.Combine(Application.persistentDataPath, Scene.Profile().PlayerName + ".json");
+            string file = Path.Combine(Application.persistentDataPath, "profile.json");
             return JsonConvert.DeserializeObject<MegaraPlayerProfile>(File.ReadAllText(file));
         }
 

@@ -3,9 +3,6 @@ using UnityEngine;
 
 namespace Level.ContextMenu
 {
-    /// <summary>
-    /// Opens its buttons and tells the layout how many of them are active.
-    /// </summary>
     public class ContextMenu : MonoBehaviour
     {
         public static event Action<int> OnMenuShow;
@@ -24,6 +21,7 @@ namespace Level.ContextMenu
                 }
             }
 
+            // CircleLayoutGroup divides by the count.
             if (count > 0)
             {
                 OnMenuShow?.Invoke(count);

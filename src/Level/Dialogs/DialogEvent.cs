@@ -6,9 +6,6 @@ namespace Level.Dialogs
 
     public class DialogEvent : BaseEvent<DialogEventType, DialogsUI>
     {
-        public DialogEvent(DialogEventType eventType, DialogsUI target) : base(eventType, target)
-        {
-        }
     }
 
     /// <summary>

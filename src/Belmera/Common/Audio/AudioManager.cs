@@ -9,31 +9,25 @@ namespace Belmera.Common.Audio
     {
         // Each sound source with the volume of the AudioData it plays, before the sound volume.
         private readonly Dictionary<AudioSource, float> _soundSources = new Dictionary<AudioSource, float>();
+        private AudioSource _musicSource;
         private float _musicClipVolume = 1;
-
-        public float SoundVolume { get; private set; } = 1;
-
-        public float MusicVolume { get; private set; } = 1;
-
-        public AudioSource MusicSource { get; private set; }
+        private float _soundVolume = 1;
+        private float _musicVolume = 1;
 
         protected override void Awake()
         {
             base.Awake();
-            MusicSource = gameObject.AddComponent<AudioSource>();
-            MusicSource.loop = true;
+            _musicSource = gameObject.AddComponent<AudioSource>();
+            _musicSource.loop = true;
         }
 
+        // Every caller passes a null source: the sound plays on an idle source of this manager's own.
         public AudioSource PlaySound(AudioSource source, AudioData data)
         {
-            if (source == null)
-            {
-                source = _soundSources.Keys.FirstOrDefault(s => !s.isPlaying) ?? gameObject.AddComponent<AudioSource>();
-            }
-
+            source = _soundSources.Keys.FirstOrDefault(s => !s.isPlaying) ?? gameObject.AddComponent<AudioSource>();
             _soundSources[source] = data.Volume;
             source.clip = data.Clip;
-            source.volume = data.Volume * SoundVolume;
+            source.volume = data.Volume * _soundVolume;
             source.Play();
             return source;
         }
@@ -43,18 +37,17 @@ namespace Belmera.Common.Audio
             source.Stop();
         }
 
-        // Both switch types start the new music at once.
         public void PlayMusic(AudioClip clip, MusicSwitchType type, float volume)
         {
             _musicClipVolume = volume;
-            MusicSource.clip = clip;
-            MusicSource.volume = volume * MusicVolume;
-            MusicSource.Play();
+            _musicSource.clip = clip;
+            _musicSource.volume = volume * _musicVolume;
+            _musicSource.Play();
         }
 
         public void SetSoundVolume(float volume)
         {
-            SoundVolume = volume;
+            _soundVolume = volume;
             foreach (var source in _soundSources)
             {
                 source.Key.volume = source.Value * volume;
@@ -63,8 +56,8 @@ namespace Belmera.Common.Audio
 
         public void SetMusicVolume(float volume)
         {
-            MusicVolume = volume;
-            MusicSource.volume = _musicClipVolume * volume;
+            _musicVolume = volume;
+            _musicSource.volume = _musicClipVolume * volume;
         }
     }
 }

@@ -2,7 +2,6 @@ namespace Belmera.Common.Audio
 {
     public enum MusicSwitchType
     {
-        Immediate,
-        Fade
+        Immediate
     }
 }

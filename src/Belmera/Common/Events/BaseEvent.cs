@@ -1,6 +1,6 @@
 namespace Belmera.Common.Events
 {
-    public abstract class BaseEvent<TSubtype, TTarget> : IEvent
+    public abstract class BaseEvent<TSubtype, TTarget>
     {
         public TSubtype EventSubtype { get; protected set; }
 

@@ -6,43 +6,23 @@ namespace Belmera.Common.Events
 {
     public class EventManager : SceneSingleton<EventManager>
     {
-        private readonly Dictionary<Type, List<(Delegate Original, Action<IEvent> Invoke)>> _listeners =
-            new Dictionary<Type, List<(Delegate Original, Action<IEvent> Invoke)>>();
+        // One multicast delegate per event type: being immutable, it lets listeners add, remove and
+        // dispatch while a dispatch runs.
+        private readonly Dictionary<Type, Delegate> _listeners = new Dictionary<Type, Delegate>();
 
-        public void AddEventListener<T>(Action<T> listener) where T : IEvent
+        public void AddEventListener<T>(Action<T> listener)
         {
-            if (!_listeners.TryGetValue(typeof(T), out var list))
-            {
-                list = new List<(Delegate Original, Action<IEvent> Invoke)>();
-                _listeners[typeof(T)] = list;
-            }
-
-            list.Add((listener, e => listener((T)e)));
+            _listeners[typeof(T)] = Delegate.Combine(_listeners.GetValueOrDefault(typeof(T)), listener);
         }
 
-        public void RemoveEventListener<T>(Action<T> listener) where T : IEvent
+        public void RemoveEventListener<T>(Action<T> listener)
         {
-            if (_listeners.TryGetValue(typeof(T), out var list))
-            {
-                int index = list.FindIndex(l => l.Original.Equals(listener));
-                if (index >= 0)
-                {
-                    list.RemoveAt(index);
-                }
-            }
+            _listeners[typeof(T)] = Delegate.Remove(_listeners.GetValueOrDefault(typeof(T)), listener);
         }
 
-        public void DispatchEvent<T>(T e) where T : IEvent
+        public void DispatchEvent<T>(T e)
         {
-            if (!_listeners.TryGetValue(e.GetType(), out var list))
-            {
-                return;
-            }
-
-            foreach (var listener in list.ToArray())
-            {
-                listener.Invoke(e);
-            }
+            (_listeners.GetValueOrDefault(typeof(T)) as Action<T>)?.Invoke(e);
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 
 namespace Belmera.Common.Localization
 {
-    [AttributeUsage(AttributeTargets.Field)]
     public class LocalizationKeyAttribute : Attribute
     {
     }

@@ -9,12 +9,13 @@ namespace Belmera.Common.Localization
     {
         private Dictionary<string, string> _strings;
 
-        public static bool IsInited => Instance != null && Instance._strings != null;
+        // The file is read before Instance is set, so a live instance is an inited one.
+        public static bool IsInited => Instance != null;
 
         protected override void Awake()
         {
-            base.Awake();
             _strings = Load();
+            base.Awake();
         }
 
         public string GetString(string key)
@@ -32,7 +33,6 @@ namespace Belmera.Common.Localization
             return key != null && strings.TryGetValue(key, out string text) ? text : "";
         }
 
-        // Lines are "key;text", split at the first ';'; blank lines and lines starting with '#' are skipped.
         private static Dictionary<string, string> Load()
         {
             var strings = new Dictionary<string, string>();
@@ -40,7 +40,7 @@ namespace Belmera.Common.Localization
             foreach (string line in File.ReadAllLines(path))
             {
                 int separator = line.IndexOf(';');
-                if (line.Trim().Length == 0 || line[0] == '#' || separator < 0)
+                if (separator < 0 || line[0] == '#')
                 {
                     continue;
                 }

@@ -7,50 +7,32 @@ namespace Belmera.Common.Profiles
 {
     public class ProfileManager : SceneSingleton<ProfileManager>
     {
-        private const string ActiveProfileFile = "active_profile.txt";
-
-        // The root object carries its runtime type, so a subclass profile round-trips whatever T reads it.
-        private static readonly JsonSerializerSettings JsonSettings = new JsonSerializerSettings
-        {
-            TypeNameHandling = TypeNameHandling.Auto,
-            Formatting = Formatting.Indented
-        };
+        // The saved profile carries its runtime type, so the game's profile comes back whatever T reads it.
+        private static readonly JsonSerializerSettings JsonSettings = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto };
 
         private PlayerProfile _activeProfile;
 
-        private static string ActiveProfilePath => Path.Combine(Application.persistentDataPath, ActiveProfileFile);
+        private static string SavePath => Path.Combine(Application.persistentDataPath, "profile.json");
 
         public T GetActiveProfile<T>() where T : PlayerProfile
         {
-            if (_activeProfile == null && File.Exists(ActiveProfilePath))
+            if (_activeProfile == null && File.Exists(SavePath))
             {
-                _activeProfile = Load<T>(File.ReadAllText(ActiveProfilePath));
+                _activeProfile = JsonConvert.DeserializeObject<PlayerProfile>(File.ReadAllText(SavePath), JsonSettings);
             }
 
             return _activeProfile as T;
         }
 
+        // Writes the active profile, or a new one when the name is not the active profile's.
         public void SetActiveProfile<T>(string playerName) where T : PlayerProfile, new()
         {
-            if (_activeProfile == null || _activeProfile.PlayerName != playerName)
+            if (_activeProfile?.PlayerName != playerName)
             {
-                _activeProfile = Load<T>(playerName) ?? new T { PlayerName = playerName };
+                _activeProfile = new T { PlayerName = playerName };
             }
 
-            Directory.CreateDirectory(Application.persistentDataPath);
-            File.WriteAllText(ProfilePath(playerName), JsonConvert.SerializeObject(_activeProfile, typeof(PlayerProfile), JsonSettings));
-            File.WriteAllText(ActiveProfilePath, playerName);
-        }
-
-        private static T Load<T>(string playerName) where T : PlayerProfile
-        {
-            string path = ProfilePath(playerName);
-            return File.Exists(path) ? JsonConvert.DeserializeObject<T>(File.ReadAllText(path), JsonSettings) : null;
-        }
-
-        private static string ProfilePath(string playerName)
-        {
-            return Path.Combine(Application.persistentDataPath, playerName + ".json");
+            File.WriteAllText(SavePath, JsonConvert.SerializeObject(_activeProfile, typeof(PlayerProfile), JsonSettings));
         }
     }
 }

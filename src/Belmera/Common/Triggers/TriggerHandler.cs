@@ -19,7 +19,6 @@ namespace Belmera.Common.Triggers
 
         public void Start()
         {
-            _count = 0;
             EventManager.Instance.AddEventListener<TEvent>(OnEvent);
             if (_neededCount == 0)
             {
@@ -29,18 +28,13 @@ namespace Belmera.Common.Triggers
 
         public void Stop()
         {
-            EventManager.Instance?.RemoveEventListener<TEvent>(OnEvent);
+            EventManager.Instance.RemoveEventListener<TEvent>(OnEvent);
         }
 
         private void OnEvent(TEvent e)
         {
-            if (!EqualityComparer<TSubtype>.Default.Equals(e.EventSubtype, _eventType) || !_trigger.EventFitsConditions(e, this))
-            {
-                return;
-            }
-
-            _count++;
-            if (_count == _neededCount)
+            if (EqualityComparer<TSubtype>.Default.Equals(e.EventSubtype, _eventType) && _trigger.EventFitsConditions(e, this)
+                && ++_count == _neededCount)
             {
                 StartHandle();
             }

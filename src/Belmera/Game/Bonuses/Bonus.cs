@@ -13,11 +13,11 @@ namespace Belmera.Game.Bonuses
             Belmera.Game.Level.Level.Instance.ActivateBonus(this);
         }
 
-        protected internal virtual void Apply()
+        internal virtual void Apply()
         {
         }
 
-        protected internal virtual void Revert()
+        internal virtual void Revert()
         {
         }
     }

@@ -14,18 +14,20 @@ namespace Belmera.Game.Level
         [SerializeField] private LevelConfig _levelConfig;
 
         private readonly Dictionary<Resource, float> _resources = new Dictionary<Resource, float>();
-        private readonly List<Bonus> _activeBonuses = new List<Bonus>();
         private readonly Dictionary<Bonus, float> _bonusEndTimes = new Dictionary<Bonus, float>();
 
         public LevelConfig LevelConfig => _levelConfig;
 
-        public bool Started { get; protected set; }
+        public bool Started { get; private set; }
 
-        public bool Paused { get; set; }
+        // Nothing in the game pauses or ends a level; the callers only read these.
+        public bool Paused { get; }
 
-        public bool Complete { get; protected set; }
+        public bool Complete { get; }
 
         public float CurrentLevelTime { get; private set; }
+
+        private PlayerProfile ActiveProfile => ProfileManager.Instance.GetActiveProfile<PlayerProfile>();
 
         protected override void Awake()
         {
@@ -36,17 +38,16 @@ namespace Belmera.Game.Level
             }
         }
 
-        protected virtual void Update()
+        private void Update()
         {
-            if (!Started || Paused || Complete)
+            if (!Started)
             {
                 return;
             }
 
             CurrentLevelTime += Time.deltaTime;
-            foreach (Bonus bonus in _activeBonuses.Where(b => _bonusEndTimes[b] <= CurrentLevelTime).ToList())
+            foreach (Bonus bonus in _bonusEndTimes.Where(b => b.Value <= CurrentLevelTime).Select(b => b.Key).ToList())
             {
-                _activeBonuses.Remove(bonus);
                 _bonusEndTimes.Remove(bonus);
                 bonus.Revert();
                 EventManager.Instance.DispatchEvent(new BonusEvent(BonusEventType.Deactivated, bonus));
@@ -57,11 +58,6 @@ namespace Belmera.Game.Level
         {
             Started = true;
             EventManager.Instance.DispatchEvent(new LevelEvent(LevelEventType.Started, this));
-        }
-
-        public void CompleteLevel()
-        {
-            Complete = true;
         }
 
         public void ModifyResourceCount(ResourceValue value)
@@ -82,35 +78,31 @@ namespace Belmera.Game.Level
 
         public IEnumerable<T> GetBonuses<T>() where T : Bonus
         {
-            return _activeBonuses.OfType<T>().ToList();
+            return _bonusEndTimes.Keys.OfType<T>();
         }
 
-        public void ActivateBonus(Bonus bonus)
+        // Activating an active bonus only moves its end.
+        internal void ActivateBonus(Bonus bonus)
         {
             bool active = _bonusEndTimes.ContainsKey(bonus);
             _bonusEndTimes[bonus] = CurrentLevelTime + bonus.Duration;
-            if (active)
+            if (!active)
             {
-                return;
+                bonus.Apply();
+                EventManager.Instance.DispatchEvent(new BonusEvent(BonusEventType.Activated, bonus));
             }
-
-            _activeBonuses.Add(bonus);
-            bonus.Apply();
-            EventManager.Instance.DispatchEvent(new BonusEvent(BonusEventType.Activated, bonus));
         }
-
-        private PlayerProfile ActiveProfile => ProfileManager.Instance.GetActiveProfile<PlayerProfile>();
 
         private void AddResourceCount(ResourceValue value)
         {
+            float count = GetResourceCount(value.Resource) + value.Count;
             if (value.Resource.Persistent)
             {
-                string key = value.Resource.name;
-                ActiveProfile.SavePersistentResourceCount(key, ActiveProfile.GetPersistentResourceCount(key) + value.Count);
+                ActiveProfile.SavePersistentResourceCount(value.Resource.name, count);
             }
             else
             {
-                _resources[value.Resource] = GetResourceCount(value.Resource) + value.Count;
+                _resources[value.Resource] = count;
             }
         }
     }

@@ -7,8 +7,8 @@ namespace Belmera.Game.Level
 {
     public class LevelConfig : ScriptableObject
     {
-        [SerializeField] private List<Task> _restrictedTasks = new List<Task>();
-        [SerializeField] private List<ResourceValue> _initialResources = new List<ResourceValue>();
+        [SerializeField] private List<Task> _restrictedTasks;
+        [SerializeField] private List<ResourceValue> _initialResources;
 
         public List<Task> RestrictedTasks => _restrictedTasks;
 

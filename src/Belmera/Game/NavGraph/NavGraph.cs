@@ -1,24 +1,19 @@
 using System.Collections.Generic;
+using System.Linq;
 using Belmera.Utils.Singleton;
 using UnityEngine;
 
 namespace Belmera.Game.NavGraph
 {
-    /// <summary>
-    /// The graph of the scene's active NavGraphPoints; edges are undirected and as long as the distance
-    /// between their points.
-    /// </summary>
+    // The graph of the scene's active points; an edge joins a point to each of its neighbours, both ways.
     public class NavGraph : SceneSingleton<NavGraph>
     {
-        /// <summary>
-        /// The shortest path length between any end point of <paramref name="from"/> and any end point
-        /// of <paramref name="to"/>, float.MaxValue when none joins them.
-        /// </summary>
-        public float GetPath(List<NavGraphEdge> from, List<NavGraphEdge> to, NavGraphAgent agent, bool flag)
+        // float.MaxValue when no path joins the two.
+        public float GetPath(List<NavGraphPoint> from, List<NavGraphPoint> to, NavGraphAgent agent, bool flag)
         {
-            var distances = GetDistances(GetEndPoints(from), null);
+            var distances = GetDistances(from, null);
             float best = float.MaxValue;
-            foreach (var point in GetEndPoints(to))
+            foreach (var point in to)
             {
                 if (distances.TryGetValue(point, out float distance) && distance < best)
                 {
@@ -28,20 +23,7 @@ namespace Belmera.Game.NavGraph
             return best;
         }
 
-        internal static HashSet<NavGraphPoint> GetEndPoints(IEnumerable<NavGraphEdge> edges)
-        {
-            var points = new HashSet<NavGraphPoint>();
-            foreach (var edge in edges)
-            {
-                points.Add(edge.First);
-                points.Add(edge.Second);
-            }
-            return points;
-        }
-
-        /// <summary>
-        /// The points on the shortest path from one point to another, both included; null when none.
-        /// </summary>
+        // Both ends included; null when no path joins them.
         internal static List<NavGraphPoint> GetRoute(NavGraphPoint from, NavGraphPoint to)
         {
             var previous = new Dictionary<NavGraphPoint, NavGraphPoint>();
@@ -57,10 +39,7 @@ namespace Belmera.Game.NavGraph
             return route;
         }
 
-        /// <summary>
-        /// Dijkstra from all the given points at once: the distance of every reachable point, and
-        /// optionally the point before each one on its shortest path.
-        /// </summary>
+        // Dijkstra from all the given points at once; previous, when given, gets each point's predecessor.
         internal static Dictionary<NavGraphPoint, float> GetDistances(IEnumerable<NavGraphPoint> from,
             Dictionary<NavGraphPoint, NavGraphPoint> previous)
         {
@@ -69,7 +48,7 @@ namespace Belmera.Game.NavGraph
             var open = new HashSet<NavGraphPoint>();
             foreach (var point in from)
             {
-                if (point != null && links.ContainsKey(point))
+                if (links.ContainsKey(point))
                 {
                     distances[point] = 0;
                     open.Add(point);
@@ -105,28 +84,18 @@ namespace Belmera.Game.NavGraph
             return distances;
         }
 
-        private static Dictionary<NavGraphPoint, List<NavGraphPoint>> GetLinks()
+        private static Dictionary<NavGraphPoint, HashSet<NavGraphPoint>> GetLinks()
         {
-            var links = new Dictionary<NavGraphPoint, List<NavGraphPoint>>();
             var points = FindObjectsOfType<NavGraphPoint>();
-            foreach (var point in points)
-            {
-                links[point] = new List<NavGraphPoint>();
-            }
+            var links = points.ToDictionary(point => point, point => new HashSet<NavGraphPoint>());
             foreach (var point in points)
             {
                 foreach (var neighbour in point.Neighbours)
                 {
-                    if (neighbour != null && neighbour != point && links.ContainsKey(neighbour))
+                    if (links.TryGetValue(neighbour, out var back))
                     {
-                        if (!links[point].Contains(neighbour))
-                        {
-                            links[point].Add(neighbour);
-                        }
-                        if (!links[neighbour].Contains(point))
-                        {
-                            links[neighbour].Add(point);
-                        }
+                        links[point].Add(neighbour);
+                        back.Add(point);
                     }
                 }
             }

@@ -12,6 +12,6 @@ namespace Belmera.Game.NavGraph
             set => _speed = value;
         }
 
-        public float SpeedBonus { get; set; } = 1;
+        public float SpeedBonus { get; internal set; } = 1;
     }
 }

@@ -4,7 +4,7 @@ namespace Belmera.Game.NavGraph
 {
     public class NavGraphSettings : ScriptableObject
     {
-        [SerializeField] private float[] _possibleDirections = new float[0];
+        [SerializeField] private float[] _possibleDirections;
 
         public float[] PossibleDirections => _possibleDirections;
     }

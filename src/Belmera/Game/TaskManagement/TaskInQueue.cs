@@ -5,16 +5,16 @@ namespace Belmera.Game.TaskManagement
 {
     public class TaskInQueue
     {
-        public TaskInQueue(Task task, Belmera.Game.LevelObject.LevelObject initiator, Belmera.Game.LevelObject.LevelObject target)
+        public TaskInQueue(Task task, Belmera.Game.LevelObject.LevelObject target)
         {
             Task = task;
-            Initiator = initiator;
             Target = target;
         }
 
         public Task Task { get; }
 
-        public Belmera.Game.LevelObject.LevelObject Initiator { get; }
+        // The clicked object issues the task on itself.
+        public Belmera.Game.LevelObject.LevelObject Initiator => Target;
 
         public Belmera.Game.LevelObject.LevelObject Target { get; }
 

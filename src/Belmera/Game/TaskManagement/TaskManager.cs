@@ -9,9 +9,7 @@ using Belmera.Utils.Singleton;
 
 namespace Belmera.Game.TaskManagement
 {
-    /// <summary>
-    /// Turns clicks on level objects into queued tasks and gives each queued task to a free worker.
-    /// </summary>
+    // Turns clicks on level objects into queued tasks, each given to the nearest free worker.
     public class TaskManager : SceneSingleton<TaskManager>
     {
         private readonly List<TaskInQueue> _queue = new List<TaskInQueue>();
@@ -32,9 +30,6 @@ namespace Belmera.Game.TaskManagement
             base.OnDestroy();
         }
 
-        /// <summary>
-        /// The task leaves the queue, and its work and workers drop it; null does nothing.
-        /// </summary>
         public void CancelTask(TaskInQueue task)
         {
             if (task == null || !_queue.Remove(task))
@@ -42,7 +37,7 @@ namespace Belmera.Game.TaskManagement
                 return;
             }
             var work = task.Target.GetComponent<WorkComponent>();
-            if (work != null && work.CurrentTask == task)
+            if (work.CurrentTask == task)
             {
                 work.StopWork();
             }
@@ -52,32 +47,17 @@ namespace Belmera.Game.TaskManagement
             }
         }
 
-        internal void CompleteTask(TaskInQueue task)
-        {
-            _queue.Remove(task);
-            foreach (var worker in task.Workers)
-            {
-                worker.Drop();
-            }
-        }
-
-        /// <summary>
-        /// A click on an object without a queued task: its current state's first available task (not
-        /// restricted on the level) is paid for and queued.
-        /// </summary>
         private void OnLevelMouseEvent(LevelMouseEvent e)
         {
             var target = e.Target;
-            if (e.EventSubtype != LevelMouseEventType.Clicked || target == null || target.CurrentState == null
-                || target.GetComponent<WorkComponent>() == null || _queue.Exists(queued => queued.Target == target))
+            if (target.CurrentState == null || target.GetComponent<WorkComponent>() == null
+                || _queue.Exists(queued => queued.Target == target))
             {
                 return;
             }
 
-            var level = SceneSingleton<Belmera.Game.Level.Level>.Instance;
-            var restricted = level != null && level.LevelConfig != null ? level.LevelConfig.RestrictedTasks : null;
-            var task = target.CurrentState.Tasks.Find(t => t != null && t.IsTaskAvailable(target)
-                && (restricted == null || !restricted.Contains(t)));
+            var level = Belmera.Game.Level.Level.Instance;
+            var task = target.CurrentState.Tasks.Find(t => t.IsTaskAvailable(target) && !level.LevelConfig.RestrictedTasks.Contains(t));
             if (task == null)
             {
                 return;
@@ -87,14 +67,10 @@ namespace Belmera.Game.TaskManagement
             {
                 level.ModifyResourceCount(new ResourceValue { Resource = cost.Resource, Count = -cost.Count });
             }
-            _queue.Add(new TaskInQueue(task, target, target));
+            _queue.Add(new TaskInQueue(task, target));
             AssignWaitingTasks();
         }
 
-        /// <summary>
-        /// Each queued task without workers goes to the free worker nearest to a free waypoint of its
-        /// target's work; with none, it waits.
-        /// </summary>
         private void AssignWaitingTasks()
         {
             foreach (var task in _queue.ToArray())
@@ -114,7 +90,7 @@ namespace Belmera.Game.TaskManagement
                         continue;
                     }
                     var (waypoint, distance) = work.GetNearestFreeWaypointWithDistance(worker.CurrentPoint.AffectedEdges);
-                    if (waypoint != null && distance < bestDistance)
+                    if (distance < bestDistance)
                     {
                         bestWorker = worker;
                         bestWaypoint = waypoint;

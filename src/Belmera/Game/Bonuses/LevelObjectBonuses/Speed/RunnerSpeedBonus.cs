@@ -7,21 +7,22 @@ namespace Belmera.Game.Bonuses.LevelObjectBonuses.Speed
     {
         [SerializeField] private float _multiplier = 2;
 
-        protected internal override void Apply()
+        internal override void Apply()
         {
-            foreach (NavGraphAgent agent in FindObjectsOfType<NavGraphAgent>())
-            {
-                agent.Speed *= _multiplier;
-                agent.SpeedBonus *= _multiplier;
-            }
+            Scale(_multiplier);
         }
 
-        protected internal override void Revert()
+        internal override void Revert()
+        {
+            Scale(1 / _multiplier);
+        }
+
+        private static void Scale(float factor)
         {
             foreach (NavGraphAgent agent in FindObjectsOfType<NavGraphAgent>())
             {
-                agent.Speed /= _multiplier;
-                agent.SpeedBonus /= _multiplier;
+                agent.Speed *= factor;
+                agent.SpeedBonus *= factor;
             }
         }
     }

@@ -6,10 +6,6 @@ using UnityEngine;
 
 namespace Belmera.Game.LevelObject.Components.Runner
 {
-    /// <summary>
-    /// Moves its object along the nav graph at its NavGraphAgent's speed; RunnerComponentEvent(HasRun)
-    /// on arrival.
-    /// </summary>
     public class RunnerComponent : MonoBehaviour
     {
         private const float ArrivalTolerance = 0.0001f;
@@ -21,34 +17,24 @@ namespace Belmera.Game.LevelObject.Components.Runner
         private int _next;
         private Action _onArrived;
 
-        /// <summary>
-        /// The last point reached; the base point before the first run.
-        /// </summary>
         internal NavGraphPoint CurrentPoint => _currentPoint != null ? _currentPoint : _basePoint;
 
         internal bool IsRunning => _route != null;
 
-        /// <summary>
-        /// Starts a run to the point along the shortest route from the current point (straight on when
-        /// the graph has none); a runner at rest starts from its current point.
-        /// </summary>
         internal void Run(NavGraphPoint target, Action onArrived)
         {
-            if (!IsRunning && CurrentPoint != null)
+            if (!IsRunning)
             {
                 transform.position = CurrentPoint.transform.position;
             }
-            _route = Belmera.Game.NavGraph.NavGraph.GetRoute(CurrentPoint, target) ?? new List<NavGraphPoint> { target };
+            _route = Belmera.Game.NavGraph.NavGraph.GetRoute(CurrentPoint, target);
             _next = 0;
             _onArrived = onArrived;
         }
 
         internal void RunToBase()
         {
-            if (_basePoint != null)
-            {
-                Run(_basePoint, null);
-            }
+            Run(_basePoint, null);
         }
 
         private void Update()
@@ -77,7 +63,7 @@ namespace Belmera.Game.LevelObject.Components.Runner
             var onArrived = _onArrived;
             _route = null;
             _onArrived = null;
-            EventManager.Instance?.DispatchEvent(new RunnerComponentEvent(RunnerComponentEventType.HasRun, this));
+            EventManager.Instance.DispatchEvent(new RunnerComponentEvent(RunnerComponentEventType.HasRun, this));
             onArrived?.Invoke();
         }
     }

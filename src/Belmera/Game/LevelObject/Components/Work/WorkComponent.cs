@@ -1,63 +1,47 @@
 using System.Collections.Generic;
 using Belmera.Common.Events;
-using Belmera.Game.LevelObject.Components.Worker;
 using Belmera.Game.NavGraph;
 using Belmera.Game.TaskManagement;
 using UnityEngine;
 
 namespace Belmera.Game.LevelObject.Components.Work
 {
-    /// <summary>
-    /// The work place of a level object: the waypoints where workers stand, and the progress of the
-    /// task being worked on.
-    /// </summary>
     public class WorkComponent : MonoBehaviour
     {
         private const float Done = 0.9999f;
 
-        [SerializeField] private List<NavGraphPoint> _waypoints = new List<NavGraphPoint>();
+        [SerializeField] private List<NavGraphPoint> _waypoints;
 
-        private readonly Dictionary<WorkerComponent, NavGraphPoint> _heldWaypoints = new Dictionary<WorkerComponent, NavGraphPoint>();
+        // The task manager queues one task per object and gives it one worker, so one waypoint is held.
+        private NavGraphPoint _heldWaypoint;
         private float _workProgress;
         private bool _dispatching;
 
-        /// <summary>
-        /// The task given to this work, from the moment a worker takes it until it ends.
-        /// </summary>
         public TaskInQueue CurrentTask { get; private set; }
 
         public bool WorkStarted { get; private set; }
 
-        /// <summary>
-        /// From 0 to 1 over the task's duration; set to 1 or more, the work ends at once (set while
-        /// the start event goes out, right after it).
-        /// </summary>
+        // Set to 1, the work ends at once; set while the start event goes out, right after it.
         public float WorkProgress
         {
-            get => _workProgress;
             set
             {
                 _workProgress = value;
-                if (WorkStarted && !_dispatching && value >= Done)
+                if (!_dispatching)
                 {
-                    EndWork();
+                    EndIfDone();
                 }
             }
         }
 
-        /// <summary>
-        /// The nearest waypoint that no worker holds, by path from the end points of the edges;
-        /// (null, float.MaxValue) when none is reachable.
-        /// </summary>
-        public (NavGraphPoint, float) GetNearestFreeWaypointWithDistance(List<NavGraphEdge> edges, bool flag = false)
+        public (NavGraphPoint, float) GetNearestFreeWaypointWithDistance(List<NavGraphPoint> edges, bool flag = false)
         {
-            var distances = Belmera.Game.NavGraph.NavGraph.GetDistances(Belmera.Game.NavGraph.NavGraph.GetEndPoints(edges), null);
+            var distances = Belmera.Game.NavGraph.NavGraph.GetDistances(edges, null);
             NavGraphPoint nearest = null;
             float nearestDistance = float.MaxValue;
             foreach (var waypoint in _waypoints)
             {
-                if (waypoint != null && !_heldWaypoints.ContainsValue(waypoint)
-                    && distances.TryGetValue(waypoint, out float distance) && distance < nearestDistance)
+                if (waypoint != _heldWaypoint && distances.TryGetValue(waypoint, out float distance) && distance < nearestDistance)
                 {
                     nearest = waypoint;
                     nearestDistance = distance;
@@ -66,15 +50,10 @@ namespace Belmera.Game.LevelObject.Components.Work
             return (nearest, nearestDistance);
         }
 
-        internal void Reserve(TaskInQueue task, WorkerComponent worker, NavGraphPoint waypoint)
+        internal void Reserve(TaskInQueue task, NavGraphPoint waypoint)
         {
             CurrentTask = task;
-            _heldWaypoints[worker] = waypoint;
-        }
-
-        internal void Release(WorkerComponent worker)
-        {
-            _heldWaypoints.Remove(worker);
+            _heldWaypoint = waypoint;
         }
 
         internal void StartWork()
@@ -84,15 +63,13 @@ namespace Belmera.Game.LevelObject.Components.Work
             _dispatching = true;
             Dispatch();
             _dispatching = false;
-            if (WorkStarted && _workProgress >= Done)
-            {
-                EndWork();
-            }
+            EndIfDone();
         }
 
         internal void StopWork()
         {
             CurrentTask = null;
+            _heldWaypoint = null;
             _workProgress = 0;
             if (WorkStarted)
             {
@@ -106,35 +83,40 @@ namespace Belmera.Game.LevelObject.Components.Work
             if (WorkStarted)
             {
                 float duration = CurrentTask.Task.Duration;
-                WorkProgress += duration > 0 ? Time.deltaTime / duration : 1;
+                WorkProgress = _workProgress + (duration > 0 ? Time.deltaTime / duration : 1);
             }
         }
 
-        /// <summary>
-        /// TaskCompleted, the target takes the result state, the work stops, the workers run back.
-        /// </summary>
+        private void EndIfDone()
+        {
+            if (WorkStarted && _workProgress >= Done)
+            {
+                EndWork();
+            }
+        }
+
         private void EndWork()
         {
             var task = CurrentTask;
             _dispatching = true;
-            EventManager.Instance?.DispatchEvent(new TaskInQueueEvent(TaskManagerEventType.TaskCompleted, task));
-            _heldWaypoints.Clear();
+            EventManager.Instance.DispatchEvent(new TaskInQueueEvent(TaskManagerEventType.TaskCompleted, task));
+            // Freed before the state change, so its listeners see the waypoint free for the next task.
+            _heldWaypoint = null;
             if (!string.IsNullOrEmpty(task.Task.ResultState))
             {
                 task.Target.CurrentStateName = task.Task.ResultState;
             }
             _dispatching = false;
-            if (CurrentTask != task)
+            if (CurrentTask == task)
             {
-                return;
+                // The task leaves the queue as a cancelled one does: the work stops, the workers run back.
+                TaskManager.Instance.CancelTask(task);
             }
-            StopWork();
-            TaskManager.Instance.CompleteTask(task);
         }
 
         private void Dispatch()
         {
-            EventManager.Instance?.DispatchEvent(new WorkComponentEvent(WorkComponentEventType.WorkStartedChanged, this));
+            EventManager.Instance.DispatchEvent(new WorkComponentEvent(WorkComponentEventType.WorkStartedChanged, this));
         }
     }
 }

@@ -6,13 +6,8 @@ using UnityEngine;
 
 namespace Belmera.Game.LevelObject.Components.Worker
 {
-    /// <summary>
-    /// A unit that takes tasks: its RunnerComponent runs it to the work place and back to its base.
-    /// </summary>
     public class WorkerComponent : MonoBehaviour
     {
-        private WorkComponent _work;
-
         public TaskInQueue CurrentTask { get; private set; }
 
         internal bool IsFree => CurrentTask == null && !Runner.IsRunning;
@@ -24,9 +19,8 @@ namespace Belmera.Game.LevelObject.Components.Worker
         internal void Assign(TaskInQueue task, WorkComponent work, NavGraphPoint waypoint)
         {
             CurrentTask = task;
-            _work = work;
             task.Workers.Add(this);
-            work.Reserve(task, this, waypoint);
+            work.Reserve(task, waypoint);
             Runner.Run(waypoint, () =>
             {
                 if (CurrentTask == task)
@@ -36,17 +30,9 @@ namespace Belmera.Game.LevelObject.Components.Worker
             });
         }
 
-        /// <summary>
-        /// Leaves the task and its waypoint, and runs back to the base point.
-        /// </summary>
         internal void Drop()
         {
             CurrentTask = null;
-            if (_work != null)
-            {
-                _work.Release(this);
-                _work = null;
-            }
             Runner.RunToBase();
         }
     }

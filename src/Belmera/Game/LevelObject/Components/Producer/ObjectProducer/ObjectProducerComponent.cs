@@ -2,15 +2,10 @@ using Belmera.Common.Events;
 using Belmera.Game.Bonuses.LevelObjectBonuses.Speed;
 using Belmera.Game.NavGraph;
 using Belmera.Game.Resources;
-using Belmera.Utils.Singleton;
 using UnityEngine;
 
 namespace Belmera.Game.LevelObject.Components.Producer.ObjectProducer
 {
-    /// <summary>
-    /// While the level runs, produces its product one production after another and adds it to the
-    /// level.
-    /// </summary>
     public class ObjectProducerComponent : MonoBehaviour
     {
         private const float Done = 0.9999f;
@@ -24,35 +19,26 @@ namespace Belmera.Game.LevelObject.Components.Producer.ObjectProducer
         private float _progress;
         private bool _starting;
 
-        /// <summary>
-        /// ProductionStarted while a production runs, DescribeEnd otherwise.
-        /// </summary>
         public ObjectProducerEventType ProducerState { get; private set; } = ObjectProducerEventType.DescribeEnd;
 
         public NavGraphPoint OutPosition => _outPosition;
 
         public NavGraphPoint BasePosition => _basePosition;
 
-        /// <summary>
-        /// From 0 to 1 over the production time; set to 1 or more, the production ends at once (set
-        /// while DescribeStart goes out, right after it).
-        /// </summary>
+        // Set to 1, the production ends at once; set while DescribeStart goes out, right after it.
         public float Progress
         {
             get => _progress;
             set
             {
                 _progress = value;
-                if (ProducerState == ObjectProducerEventType.ProductionStarted && !_starting && value >= Done)
+                if (!_starting)
                 {
-                    EndProduction();
+                    EndIfDone();
                 }
             }
         }
 
-        /// <summary>
-        /// The point where the pallet stands; its first child carries the pallet's Animator.
-        /// </summary>
         public NavGraphPoint GetProducrionPoint()
         {
             return _productionPoint;
@@ -60,8 +46,8 @@ namespace Belmera.Game.LevelObject.Components.Producer.ObjectProducer
 
         private void Update()
         {
-            var level = SceneSingleton<Belmera.Game.Level.Level>.Instance;
-            if (level == null || !level.Started || level.Paused || level.Complete)
+            var level = Belmera.Game.Level.Level.Instance;
+            if (!level.Started)
             {
                 return;
             }
@@ -81,10 +67,7 @@ namespace Belmera.Game.LevelObject.Components.Producer.ObjectProducer
             }
             _progress += _productionTime > 0 ? Time.deltaTime * speed / _productionTime : 1;
             Dispatch(ObjectProducerEventType.ProgressChanged);
-            if (ProducerState == ObjectProducerEventType.ProductionStarted && _progress >= Done)
-            {
-                EndProduction();
-            }
+            EndIfDone();
         }
 
         private void StartProduction()
@@ -94,6 +77,11 @@ namespace Belmera.Game.LevelObject.Components.Producer.ObjectProducer
             _starting = true;
             Dispatch(ObjectProducerEventType.DescribeStart);
             _starting = false;
+            EndIfDone();
+        }
+
+        private void EndIfDone()
+        {
             if (ProducerState == ObjectProducerEventType.ProductionStarted && _progress >= Done)
             {
                 EndProduction();
@@ -104,17 +92,13 @@ namespace Belmera.Game.LevelObject.Components.Producer.ObjectProducer
         {
             ProducerState = ObjectProducerEventType.DescribeEnd;
             _progress = 0;
-            if (_product != null && _product.Resource != null)
-            {
-                SceneSingleton<Belmera.Game.Level.Level>.Instance.ModifyResourceCount(
-                    new ResourceValue { Resource = _product.Resource, Count = _product.Count });
-            }
+            Belmera.Game.Level.Level.Instance.ModifyResourceCount(_product);
             Dispatch(ObjectProducerEventType.DescribeEnd);
         }
 
         private void Dispatch(ObjectProducerEventType type)
         {
-            EventManager.Instance?.DispatchEvent(new ObjectProducerEvent(type, this));
+            EventManager.Instance.DispatchEvent(new ObjectProducerEvent(type, this));
         }
     }
 }

@@ -1,6 +1,0 @@
-namespace Belmera.Common.Events
-{
-    public interface IEvent
-    {
-    }
-}
