@@ -9,8 +9,6 @@ namespace Profile
         private const string DEFAULT_NAME = "Player";
 
         public int GameMode { get; set; }
-        public float MusicVolume { get; set; } = 1;
-        public float SoundVolume { get; set; } = 1;
         public bool Fullscreen { get; set; } = true;
         public bool SystemCursor { get; set; }
         public Dictionary<EquipPart, string> Equip { get; set; } = new Dictionary<EquipPart, string>();

@@ -122,6 +122,9 @@ namespace Program.Tests
             slot.GetComponent<Button>().onClick.Invoke();
             Assert.True(_equipText.activeSelf);
             Assert.False(_buyText.activeSelf);
+
+            Scene.SwitchScene();
+            Assert.Equal((50f, "WorkHelmet"), (Scene.Profile().GetPersistentResourceCount("Money"), Scene.Profile().Equip[EquipPart.Helmet]));
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System.IO;
 using Belmera.Common.Events;
 using Belmera.Common.Localization;
 using Belmera.Common.Profiles;
+using Belmera.Common.SceneManagement;
 using Belmera.Game.NavGraph;
 using Level;
 using Profile;
@@ -40,6 +41,13 @@ namespace Program.Tests
             Add<LocalizationManager>(Object("LocalizationManager"));
             MegaraPlayerProfile.Initialize();
             return Profile();
+        }
+
+        /// <summary>Switches scenes as the map's level button does, to one holding a ProfileManager and what build adds.</summary>
+        public static void SwitchScene(Action build = null)
+        {
+            EngineHost.RegisterScene("Next", () => { Make<ProfileManager>(); build?.Invoke(); });
+            Make<SceneSwitcher>().SwitchScene("Next");
         }
 
         public static MegaraPlayerProfile Profile() => ProfileManager.Instance.GetActiveProfile<MegaraPlayerProfile>();

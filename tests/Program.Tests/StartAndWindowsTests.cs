@@ -123,6 +123,7 @@ namespace Program.Tests
         {
             var profile = Scene.WithManagers();
             profile.SoundVolume = 0.3f;
+            profile.MusicVolume = 0.6f;
             profile.SystemCursor = true;
             var options = BuildOptions(out var cursor);
             var sound = AudioManager.Instance.PlaySound(null, Sound());
@@ -130,7 +131,7 @@ namespace Program.Tests
 
             options.Show();
             Assert.Equal(0.3f, Control<Slider>(options, "_soundSlider").value);
-            Assert.Equal(1f, Control<Slider>(options, "_musicSlider").value);
+            Assert.Equal(0.6f, Control<Slider>(options, "_musicSlider").value);
             Assert.False(Control<Toggle>(options, "_cursorToggle").isOn);
             Assert.True(Control<Toggle>(options, "_fullscreenToggle").isOn);
             Control<Toggle>(options, "_fullscreenToggle").isOn = false;
@@ -148,9 +149,13 @@ namespace Program.Tests
             Scene.Frames(10);
 
             var saved = Saved();
-            Assert.Equal((0.3f, 1f, true, true), (saved.SoundVolume, saved.MusicVolume, saved.SystemCursor, saved.Fullscreen));
-            Assert.Equal((0.3f, 1f, false, true), (sound.volume, music.volume, cursor.activeSelf, Screen.fullScreen));
+            Assert.Equal((0.3f, 0.6f, true, true), (saved.SoundVolume, saved.MusicVolume, saved.SystemCursor, saved.Fullscreen));
+            Assert.Equal((0.3f, 0.6f, false, true), (sound.volume, music.volume, cursor.activeSelf, Screen.fullScreen));
             Assert.Null(Window.CurrentWindow);
+
+            Scene.SwitchScene(() => Scene.Make<AudioManager>());
+            Scene.Frames(1);
+            Assert.Equal((0.3f, 0.6f), (AudioManager.Instance.PlaySound(null, Sound()).volume, AudioManager.Instance.GetComponent<AudioSource>().volume));
         }
 
         [Fact]

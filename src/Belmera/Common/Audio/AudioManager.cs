@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Belmera.Common.Profiles;
 using Belmera.Utils.Singleton;
 using UnityEngine;
 
@@ -19,6 +20,17 @@ namespace Belmera.Common.Audio
             base.Awake();
             _musicSource = gameObject.AddComponent<AudioSource>();
             _musicSource.loop = true;
+        }
+
+        // The volumes saved in the active profile, as Options left them.
+        private void Start()
+        {
+            var profile = ProfileManager.Instance?.GetActiveProfile<PlayerProfile>();
+            if (profile != null)
+            {
+                SetSoundVolume(profile.SoundVolume);
+                SetMusicVolume(profile.MusicVolume);
+            }
         }
 
         // Every caller passes a null source: the sound plays on an idle source of this manager's own.

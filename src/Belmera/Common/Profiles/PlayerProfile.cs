@@ -8,6 +8,10 @@ namespace Belmera.Common.Profiles
     {
         public string PlayerName { get; set; }
 
+        public float MusicVolume { get; set; } = 1;
+
+        public float SoundVolume { get; set; } = 1;
+
         public Dictionary<string, float> PersistentResources { get; set; } = new Dictionary<string, float>();
 
         public float GetPersistentResourceCount(string name)

@@ -32,6 +32,22 @@ namespace Belmera.Common.Profiles
                 _activeProfile = new T { PlayerName = playerName };
             }
 
+            Save();
+        }
+
+        // What changed in memory lives on: the next scene's manager reads it from the save.
+        protected override void OnDestroy()
+        {
+            if (_activeProfile != null)
+            {
+                Save();
+            }
+
+            base.OnDestroy();
+        }
+
+        private void Save()
+        {
             File.WriteAllText(SavePath, JsonConvert.SerializeObject(_activeProfile, typeof(PlayerProfile), JsonSettings));
         }
     }
