@@ -234,8 +234,10 @@ void BuildLevel()
     Add<NavGraphAgent>(worker, "_speed", 3.5f);
     Add<RunnerComponent>(worker, "_basePoint", home);
     Add<WorkerComponent>(worker);
-    Add<ObjectProducerComponent>(Go("Mine"), "_product", new ResourceValue { Resource = gold, Count = 2 }, "_productionTime", 2f,
-        "_outPosition", mineOut, "_basePosition", home, "_productionPoint", Point(-3, 2, mineOut));
+    var mine = Go("Mine");
+    Add<LevelObject>(mine, "_states", new List<LevelObjectState> { new LevelObjectState { Name = "Work" } }, "_initialState", "Work");
+    Add<ObjectProducerComponent>(mine, "_product", new ResourceValue { Resource = gold, Count = 2 }, "_productionTime", 2f,
+        "_outPosition", mineOut, "_basePosition", home, "_productionPoint", Point(-3, 2, mineOut), "_workingStates", new List<string> { "Work" });
 
     var ui = Go("Canvas", null, true);
     Add<BlackRect>(Go("BlackRect", ui));

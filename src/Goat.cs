@@ -35,7 +35,7 @@ public class Goat : MonoBehaviour
     {
         levelObject = GetComponent<LevelObject>();
         // A goat starting in any state other than Idle is treated as already in the air, so Update
-        // will not start a new jump; before its object enters its first state (in Start) it is grounded.
+        // will not start a new jump; before its object enters its first state (on its first frame) it is grounded.
         isGrounded = levelObject.CurrentStateName == null || levelObject.CurrentStateName == "Idle";   
     }
 

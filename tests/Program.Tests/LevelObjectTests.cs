@@ -197,7 +197,7 @@ namespace Program.Tests
             var animator = Scene.Add<Animator>(unit.gameObject);
             Scene.Add<DebuffableComponent>(unit.gameObject, "moveDebuff", curse, "workDebuff", Scene.Asset<Bonus>("Tired"),
                 "moveParticle", run, "workParticle", work, "restrictedStatesForParticles", new List<string> { "Swim" });
-            var producer = Scene.Make<ObjectProducerComponent>("_productionTime", 10f);
+            var producer = Producer("Mill", "_productionTime", 10f);
             Scene.Add<DebuffableProductionBuilding>(producer.gameObject, "debuff", curse, "particles", smoke);
             Run(1f);
             float frozen = producer.Progress;
@@ -227,7 +227,7 @@ namespace Program.Tests
             var pallet = Scene.Point(2, 0, home);
             var spot = Scene.Point(2, 1);
             var animator = Scene.Add<Animator>(Scene.Object("Pallet", spot.gameObject));
-            var producer = Scene.Make<ObjectProducerComponent>("_product", new ResourceValue { Resource = money, Count = 1 },
+            var producer = Producer("Mine", "_product", new ResourceValue { Resource = money, Count = 1 },
                 "_outPosition", pallet, "_basePosition", home, "_productionPoint", spot);
             Scene.Add<LuckySpawn>(producer.gameObject, "chance", 100);
             Scene.Add<PalletController>(producer.gameObject);
@@ -319,16 +319,23 @@ namespace Program.Tests
         public void J50_Marauder_StopsBuildingWhileInside_RestoresOnExit()
         {
             Scene.WithManagers();
+            Scene.RunningLevel();
             var mill = Collider("BuildingProduction");
-            var state = Lo(mill.gameObject, "Work");
+            var producer = Producer(mill.gameObject, "_productionTime", 10f);
+            var state = mill.GetComponent<LevelObject>();
             var marauder = Scene.Make<MarauderComponent>().gameObject;
             Scene.Frames(1);
 
             marauder.SendMessage("OnTriggerEnter2D", mill);
             Assert.Equal("StopWorking", state.CurrentStateName);
+            float stopped = producer.Progress;
+            Run(1f);
+            Assert.Equal(stopped, producer.Progress);
             marauder.SendMessage("OnTriggerExit2D", mill);
+            Run(1f);
 
             Assert.Equal("Work", state.CurrentStateName);
+            Assert.True(producer.Progress > stopped);
         }
 
         [Fact]
@@ -395,15 +402,14 @@ namespace Program.Tests
             HolableUnit Unit(int id)
             {
                 var go = Scene.Object("Unit");
-                go.AddComponent<SpriteRenderer>();
+                Transform body = Scene.Add<SpriteRenderer>(Scene.Object("Body", go)).transform, shadow = Scene.Add<SpriteRenderer>(Scene.Object("Shadow", go)).transform;
                 go.AddComponent<SimpleYSorter>();
-                return Scene.Add<HolableUnit>(go, "ID", id, "BodySprite", Scene.Add<SpriteRenderer>(Scene.Object("Body", go)).transform,
-                    "ShadowSprite", Scene.Add<SpriteRenderer>(Scene.Object("Shadow", go)).transform);
+                return Scene.Add<HolableUnit>(go, "ID", id, "BodySprite", body, "ShadowSprite", shadow);
             }
             HolableUnit a = Unit(1), b = Unit(2);
-            Scene.Add<MaskSwitcher>(a.gameObject, "nums", new List<int> { 7 });
+            Scene.Add<MaskSwitcher>(a.BodySprite.gameObject, "nums", new List<int> { 7 });
             Scene.Frames(1);
-            Assert.Equal(SpriteMaskInteraction.VisibleOutsideMask, a.GetComponent<SpriteRenderer>().maskInteraction);
+            Assert.Equal(SpriteMaskInteraction.VisibleOutsideMask, a.BodySprite.GetComponent<SpriteRenderer>().maskInteraction);
             var hole = Scene.Make<SpriteRenderer>();
             hole.sortingLayerName = "Hole";
             var pit = Scene.Object("Pit").transform;
@@ -424,6 +430,9 @@ namespace Program.Tests
             Assert.Same(b.transform, b.ShadowSprite.parent);
             Assert.Equal("LevelObjects", shadow.sortingLayerName);
             Assert.True(b.GetComponent<SimpleYSorter>().enabled);
+            Scene.Frames(1);
+            Assert.Equal(0, shadow.sortingOrder);
+            Assert.DoesNotContain(Logs, l => l.StartsWith("Exception"));
         }
 
         [Fact]
@@ -600,6 +609,10 @@ namespace Program.Tests
         private static LevelObject Lo(object at, string state, params Task[] tasks) =>
             Scene.Add<LevelObject>(at as GameObject ?? Scene.Object((string) at), "_initialState", state, "_states",
                 new List<LevelObjectState> { new LevelObjectState { Name = state, Tasks = new List<Task>(tasks) } });
+
+        // A producer on a level object in "Work", its one working state.
+        private static ObjectProducerComponent Producer(object at, params object[] fields) => Scene.Add<ObjectProducerComponent>(
+            Lo(at, "Work").gameObject, fields.Concat(new object[] { "_workingStates", new List<string> { "Work" } }).ToArray());
 
         private static Collider2D Collider(string tag)
         {

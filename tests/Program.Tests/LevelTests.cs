@@ -247,7 +247,7 @@ namespace Program.Tests
         public void J31_TaskByClick_WorkTriggerLuckyWorkSwitcherReact()
         {
             Scene.WithManagers().SavePersistentResourceCount("LuckyWork", 1);
-            var level = Scene.RunningLevel();
+            var level = Scene.Make<MegaraLevel>("_levelConfig", Scene.Asset<MegaraLevelConfig>("C"));
             var task = Scene.Asset<Task>("Fix", "_duration", 10f, "_resultState", "Done");
             var basePoint = Scene.Point(0, 0);
             var house = House(task, Scene.Point(3, 4, basePoint));
@@ -258,7 +258,11 @@ namespace Program.Tests
             Scene.Add<LuckyWork>(house.gameObject, "chance", 100);
             Worker(basePoint, null);
             Scene.Frames(1);
+            house.gameObject.SendMessage("OnMouseDown");
+            EngineHost.Run(1.1f);
+            Assert.Equal("Idle", house.CurrentStateName);
 
+            EventManager.Instance.DispatchEvent(new StartGameButtonEvent(StartGameButtonEventType.ClickToStart));
             house.gameObject.SendMessage("OnMouseDown");
             EngineHost.Run(1.1f);
 
@@ -289,9 +293,9 @@ namespace Program.Tests
         {
             Scene.Fresh();
             Scene.Make<EventManager>();
-            var delay = Scene.Make<DelayComponent>("stateDelays", Structs<DelayComponent>("StateDelay",
+            var chain = Scene.Make<LevelObject>("_initialState", "A");
+            Scene.Add<DelayComponent>(chain.gameObject, "stateDelays", Structs<DelayComponent>("StateDelay",
                 new object[] { "State", "A", "Delay", 1f }, new object[] { "State", "B", "Delay", 0.5f }, new object[] { "State", "C" }));
-            var chain = Scene.Add<LevelObject>(delay.gameObject, "_initialState", "A");
             var doomed = Scene.Make<LevelObject>("_initialState", "X");
             Scene.Add<DelayComponentPro>(doomed.gameObject, "stateDelays", Structs<DelayComponentPro>("StateDelay",
                 new object[] { "State1", "X", "Delay", 0.5f, "State2", "Destroy" }));
@@ -313,10 +317,11 @@ namespace Program.Tests
             var door = Scene.Make<LevelObject>("_initialState", "Shut");
             var lever = Scene.Make<LevelObject>("_initialState", "Off");
             Scene.Add<StateSwitcher>(lever.gameObject, "targetObject", door, "pairsStates", Structs<StateSwitcher>("StatePair",
-                new object[] { "State1", "On", "State2", "Open" }));
+                new object[] { "State1", "Off", "State2", "Ajar" }, new object[] { "State1", "On", "State2", "Open" }));
             var text = Scene.Make<Text>();
             Scene.Add<LevelObjectView>(text.gameObject, "levelObject", door);
             Scene.Frames(1);
+            Assert.Equal(("Ajar", "Ajar"), (door.CurrentStateName, text.text));
 
             lever.CurrentStateName = "On";
 

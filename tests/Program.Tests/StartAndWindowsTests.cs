@@ -7,6 +7,9 @@ using Belmera.Common.Events;
 using Belmera.Common.Localization;
 using Belmera.Common.Profiles;
 using Belmera.Common.SceneManagement;
+using Belmera.Game.LevelObject;
+using Belmera.Game.Resources;
+using Belmera.Game.TaskManagement;
 using GameCursor;
 using Level;
 using Map;
@@ -255,7 +258,14 @@ namespace Program.Tests
             Scene.Make<SoundEnable>();
             Assert.Equal(1f, AudioListener.volume);
             int Playing() => audio.GetComponentsInChildren<AudioSource>().Count(s => s.isPlaying && s != musicSource);
-            void NoResource() => EventManager.Instance.DispatchEvent(new NoResourceEvent(NoResourceEventType.NO_RESOURCE, null));
+            var gold = Scene.Asset<Resource>("Gold");
+            Scene.RunningLevel("_initialResources", new List<ResourceValue> { new ResourceValue { Resource = gold, Count = 2 } });
+            var fix = Scene.Asset<Task>("Fix", "_cost", new List<ResourceValue> { new ResourceValue { Resource = gold, Count = 5 } });
+            var house = Scene.Make<LevelObject>("_initialState", "Idle", "_states",
+                new List<LevelObjectState> { new LevelObjectState { Name = "Idle", Tasks = new List<Task> { fix } } });
+            var lacking = new List<Resource>();
+            EventManager.Instance.AddEventListener<NoResourceEvent>(e => lacking.Add(e.Target));
+            void NoResource() => house.gameObject.SendMessage("OnMouseDown");
 
             click.OnPointerClick(null);
             Assert.Equal(1, Playing());
@@ -274,6 +284,7 @@ namespace Program.Tests
             Scene.Frames(1);
 
             Assert.Equal(2, Playing());
+            Assert.Equal(new[] { gold, gold, gold }, lacking);
         }
 
         [Fact]

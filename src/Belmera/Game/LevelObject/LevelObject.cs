@@ -29,8 +29,9 @@ namespace Belmera.Game.LevelObject
             }
         }
 
-        // After every Awake, so listeners that subscribed there see it; a state set earlier stays.
-        private void Start()
+        // On its first frame, after every Start of the scene, so listeners that subscribed in Awake or Start
+        // see it; a state set earlier stays.
+        private void Update()
         {
             if (_currentStateName == null)
             {

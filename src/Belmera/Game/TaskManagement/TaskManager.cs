@@ -50,13 +50,13 @@ namespace Belmera.Game.TaskManagement
         private void OnLevelMouseEvent(LevelMouseEvent e)
         {
             var target = e.Target;
-            if (target.CurrentState == null || target.GetComponent<WorkComponent>() == null
+            var level = Belmera.Game.Level.Level.Instance;
+            if (!level.Started || target.CurrentState == null || target.GetComponent<WorkComponent>() == null
                 || _queue.Exists(queued => queued.Target == target))
             {
                 return;
             }
 
-            var level = Belmera.Game.Level.Level.Instance;
             var task = target.CurrentState.Tasks.Find(t => t.IsTaskAvailable(target) && !level.LevelConfig.RestrictedTasks.Contains(t));
             if (task == null)
             {

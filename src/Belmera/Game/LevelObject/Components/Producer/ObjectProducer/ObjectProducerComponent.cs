@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Belmera.Common.Events;
 using Belmera.Game.Bonuses.LevelObjectBonuses.Speed;
 using Belmera.Game.NavGraph;
@@ -15,6 +16,7 @@ namespace Belmera.Game.LevelObject.Components.Producer.ObjectProducer
         [SerializeField] private NavGraphPoint _outPosition;
         [SerializeField] private NavGraphPoint _basePosition;
         [SerializeField] private NavGraphPoint _productionPoint;
+        [SerializeField] private List<string> _workingStates;
 
         private float _progress;
         private bool _starting;
@@ -47,7 +49,8 @@ namespace Belmera.Game.LevelObject.Components.Producer.ObjectProducer
         private void Update()
         {
             var level = Belmera.Game.Level.Level.Instance;
-            if (!level.Started)
+            // In any other state of its object the progress stands still.
+            if (!level.Started || !_workingStates.Contains(GetComponent<LevelObject>().CurrentStateName))
             {
                 return;
             }
