@@ -39,6 +39,7 @@ public class LineRendererEditor : MonoBehaviour
         if (LineRenderer == null)
         {
             enabled = false;
+            return;
         }
         LineRenderer.SetPosition(0, point0.position);
         LineRenderer.SetPosition(1, point1.position);

@@ -86,7 +86,7 @@ public class PortalableUnit : MonoBehaviour
                     State = UnitState.BoostedInPortal;
                     if (boostedSpeed == 0)
                     {
-                        boostedSpeed = agent.Speed;
+                        boostedSpeed = normalSpeed * agent.SpeedBonus;
                     }
                     break;
             }

@@ -102,7 +102,7 @@ public class SlowableUnit : MonoBehaviour
                         State = UnitState.BoostedInPortal;
                         if (boostedSpeed == 0)
                         {
-                            boostedSpeed = agent.Speed;
+                            boostedSpeed = normalSpeed * agent.SpeedBonus;
                         }
                         break;
                 }

@@ -70,11 +70,12 @@ public class Window : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the window at once with no scale tween and marks the animation as done.
+    /// Shows the window at once, at full scale, with no scale tween and marks the animation as done.
     /// </summary>
     protected void FakeAnimatedShow()
     {
         _window.SetActive(true);
+        _window.transform.localScale = Vector3.one;
         _animationComplete = true;
     }
     

@@ -539,8 +539,10 @@ namespace Program.Tests
             var animator = Scene.Make<Animator>();
             Scene.Add<SequenceSelector>(animator.gameObject, "direction", 9);
             Scene.Make<TreeShader>();
+            var line = Scene.Make<LineRendererEditor>();
             Scene.Frames(1);
 
+            Assert.False(line.enabled);
             Assert.Equal(new[] { "Error: Incorrect animation direction on Animator" }, Logs);
             Assert.Equal(9f, animator.Parameters["Direction"]);
         }

@@ -395,12 +395,17 @@ namespace Program.Tests
             Assert.Equal(8f, unit.Speed);
             b.SendMessage("OnTriggerEnter2D", collider);
             Assert.Equal(3f, unit.Speed);
-            Scene.Asset<RunnerSpeedBonus>("Run", "_duration", 10f).Activate();
+            a.SendMessage("OnTriggerEnter2D", collider);
+            Scene.Asset<RunnerSpeedBonus>("Run", "_duration", 1f).Activate();
+            b.SendMessage("OnTriggerEnter2D", collider);
+            Assert.Equal(6f, unit.Speed);
             area.SendMessage("OnTriggerEnter2D", collider);
             Assert.Equal(8f, unit.Speed);
             area.SendMessage("OnTriggerExit2D", collider);
             Assert.Equal(6f, unit.Speed);
-            Assert.Equal(new[] { "Invisible", "Run", "Invisible", "Run" }, animator.PlayedStates);
+            EngineHost.Run(1.1f);
+            Assert.Equal(3f, unit.Speed);
+            Assert.Equal(new[] { "Invisible", "Run", "Invisible", "Run", "Invisible", "Run" }, animator.PlayedStates);
         }
 
         [Fact]
@@ -430,6 +435,12 @@ namespace Program.Tests
 
             Assert.Equal(1f, Enter(plain));
             Assert.Equal(4f, plain.Speed);
+            gum.SendMessage("OnTriggerEnter2D", plain.GetComponent<CircleCollider2D>());
+            Scene.Asset<RunnerSpeedBonus>("Run", "_duration", 1f).Activate();
+            gum.SendMessage("OnTriggerExit2D", plain.GetComponent<CircleCollider2D>());
+            Assert.Equal(8f, plain.Speed);
+            EngineHost.Run(1.1f);
+            Assert.Equal(4f, plain.Speed);
             shield.Activate();
             Assert.Equal(4f, Enter(plain));
             profile.SavePersistentResourceCount("LuckyGum", 1);
@@ -437,7 +448,7 @@ namespace Program.Tests
             Assert.Contains("Error: LuckyGum", EngineHost.Logs);
             profile.SavePersistentResourceCount("BubbleGum", 1);
             Assert.Equal(4f, Enter(Unit(0)));
-            Assert.Equal(4, druid.Count);
+            Assert.Equal(5, druid.Count);
         }
 
         [Fact]

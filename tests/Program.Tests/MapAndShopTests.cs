@@ -20,7 +20,7 @@ namespace Program.Tests
     {
         private MegaraPlayerProfile _profile;
         private ShopWindow _shop;
-        private TextMeshProUGUI _description, _setName, _price;
+        private TextMeshProUGUI _title, _description, _setName, _price;
         private Button _buy;
         private GameObject _window, _buyText, _equipText;
         private readonly List<SetIndicator> _indicators = new List<SetIndicator>();
@@ -97,7 +97,7 @@ namespace Program.Tests
         public void J13_Shop_ShowsItemThenBuysAndEquips()
         {
             BuildShop(150);
-            var item = Item("WorkHelmet", Set.Work, EquipPart.Helmet, 100, "LuckyWork");
+            var item = Item("Helmet_Work", Set.Work, EquipPart.Helmet, 100, "LuckyWork");
             var slot = Slot(item);
             Group(Icon(), slot);
             Scene.Frames(3);
@@ -105,6 +105,7 @@ namespace Program.Tests
 
             slot.GetComponent<Button>().onClick.Invoke();
             Assert.True(_window.activeSelf);
+            Assert.Equal("Work helmet", _title.text);
             Assert.Equal("Sometimes finishes a job at once.", _description.text);
             Assert.Equal("Work set", _setName.text);
             Assert.Equal("100", _price.text);
@@ -117,14 +118,14 @@ namespace Program.Tests
             Assert.True(item.IsBought);
             Assert.Same(item.BoughtIconSprite, Scene.Get<Image>(slot, "itemIcon").sprite);
             Assert.False(Scene.Get<GameObject>(slot, "priceTag").activeSelf);
-            Assert.Equal("WorkHelmet", _profile.Equip[EquipPart.Helmet]);
+            Assert.Equal("Helmet_Work", _profile.Equip[EquipPart.Helmet]);
             Assert.True(Scene.Get<GameObject>(slot, "selector").activeSelf);
             slot.GetComponent<Button>().onClick.Invoke();
             Assert.True(_equipText.activeSelf);
             Assert.False(_buyText.activeSelf);
 
             Scene.SwitchScene();
-            Assert.Equal((50f, "WorkHelmet"), (Scene.Profile().GetPersistentResourceCount("Money"), Scene.Profile().Equip[EquipPart.Helmet]));
+            Assert.Equal((50f, "Helmet_Work"), (Scene.Profile().GetPersistentResourceCount("Money"), Scene.Profile().Equip[EquipPart.Helmet]));
         }
 
         [Fact]
@@ -145,11 +146,11 @@ namespace Program.Tests
         public void J14_Equipment_SavedChoiceRestored_OneSelectedPerPart()
         {
             BuildShop(0);
-            var work = Item("WorkHelmet", Set.Work, EquipPart.Helmet, 100, "LuckyWork");
-            var speed = Item("SpeedHelmet", Set.Speed, EquipPart.Helmet, 100);
-            _profile.SavePersistentResourceCount("WorkHelmet", 1);
-            _profile.SavePersistentResourceCount("SpeedHelmet", 1);
-            _profile.Equip[EquipPart.Helmet] = "WorkHelmet";
+            var work = Item("Helmet_Work", Set.Work, EquipPart.Helmet, 100, "LuckyWork");
+            var speed = Item("Helmet_Speed", Set.Speed, EquipPart.Helmet, 100);
+            _profile.SavePersistentResourceCount("Helmet_Work", 1);
+            _profile.SavePersistentResourceCount("Helmet_Speed", 1);
+            _profile.Equip[EquipPart.Helmet] = "Helmet_Work";
             var a = Slot(work);
             var b = Slot(speed);
             var group = Group(Icon(), a, b);
@@ -172,7 +173,7 @@ namespace Program.Tests
             Assert.Equal(0f, _profile.GetPersistentResourceCount("Work"));
             Assert.Equal(0f, _profile.GetPersistentResourceCount("LuckyWork"));
             Assert.Equal(1f, _profile.GetPersistentResourceCount("Speed"));
-            Assert.Equal("SpeedHelmet", _profile.Equip[EquipPart.Helmet]);
+            Assert.Equal("Helmet_Speed", _profile.Equip[EquipPart.Helmet]);
             Assert.False(workDoll.activeSelf);
             Assert.True(speedDoll.activeSelf);
         }
@@ -435,12 +436,13 @@ namespace Program.Tests
             _window = Scene.Object("ShopWindow");
             _buyText = Scene.Object("BuyText");
             _equipText = Scene.Object("EquipText");
+            _title = Scene.Make<TextMeshProUGUI>();
             _description = Scene.Make<TextMeshProUGUI>();
             _setName = Scene.Make<TextMeshProUGUI>();
             _price = Scene.Make<TextMeshProUGUI>();
             _buy = Scene.Add<Button>(Scene.Make<Image>().gameObject);
             _shop = Scene.Make<ShopWindow>("moneyResource", Scene.Asset<Resource>("Money", "_persistent", true),
-                "title", Scene.Make<TextMeshProUGUI>(), "description", _description, "setName", _setName, "price", _price,
+                "title", _title, "description", _description, "setName", _setName, "price", _price,
                 "itemImage", Scene.Make<Image>(), "button", _buy, "window", _window, "buyText", _buyText, "equipText", _equipText,
                 "buyButtonSprites", Sprites(4), "selectButtonSprites", Sprites(3), "setIndicators", _indicators, "setIcons", _icons);
         }

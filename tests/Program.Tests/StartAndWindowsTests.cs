@@ -108,6 +108,10 @@ namespace Program.Tests
             Scene.Frames(10);
             Assert.Same(b, Window.CurrentWindow);
             Assert.False(Inner(guides).activeSelf);
+            guides.Show();
+            Assert.Equal(Vector3.one, Inner(guides).transform.localScale);
+            guides.Close();
+            Scene.Frames(10);
             b.Close();
             Scene.Frames(10);
             Assert.Same(a, Window.CurrentWindow);

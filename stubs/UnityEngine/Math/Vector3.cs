@@ -16,6 +16,8 @@ namespace UnityEngine
 
         public static Vector3 zero => new Vector3(0, 0, 0);
 
+        public static Vector3 one => new Vector3(1, 1, 1);
+
         public static Vector3 right => new Vector3(1, 0, 0);
 
         public static Vector3 forward => new Vector3(0, 0, 1);
