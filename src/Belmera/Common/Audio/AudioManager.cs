@@ -25,12 +25,9 @@ namespace Belmera.Common.Audio
         // The volumes saved in the active profile, as Options left them.
         private void Start()
         {
-            var profile = ProfileManager.Instance?.GetActiveProfile<PlayerProfile>();
-            if (profile != null)
-            {
-                SetSoundVolume(profile.SoundVolume);
-                SetMusicVolume(profile.MusicVolume);
-            }
+            var profile = ProfileManager.Instance.GetActiveProfile<PlayerProfile>();
+            SetSoundVolume(profile.SoundVolume);
+            SetMusicVolume(profile.MusicVolume);
         }
 
         // Every caller passes a null source: the sound plays on an idle source of this manager's own.
