@@ -40,7 +40,7 @@ public class CircleLayoutGroup : MonoBehaviour
         {
             if (!button.gameObject.activeSelf) continue;
             Vector3 locationDirection = (Quaternion.AngleAxis(
-                 (360 - i * (360 / x) + 90), Vector3.forward
+                 (360 - i * (360f / x) + 90), Vector3.forward
                  ) * Vector3.right);
             locationDirection.z = 0;
             button.localPosition = locationDirection * distanceFromCenter;

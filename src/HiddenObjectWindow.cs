@@ -24,6 +24,8 @@ public class HiddenObjectWindow : MonoBehaviour
 
     void OnObjectFound(int count)
     {
+        // A new find takes over from a slide still running, so only one loop moves the panel.
+        StopAllCoroutines();
         StartCoroutine(Show());
     }
 
@@ -42,8 +44,6 @@ public class HiddenObjectWindow : MonoBehaviour
             yield return new WaitForFixedUpdate();
         }
         yield return new WaitForSecondsRealtime(delay);
-        // A new find during a slide starts another coroutine alongside the first, and both move
-        // the panel.
         StartCoroutine(Hide());
     }
 

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using DG.Tweening;
 using Profile;
@@ -83,7 +84,7 @@ public class SplashManager : MonoBehaviour
             SplashImage splash = new SplashImage()
                                  {
                                      ImageName = v[0],
-                                     Duration  = float.Parse(v[1]),
+                                     Duration  = float.Parse(v[1], CultureInfo.InvariantCulture),
                                      Stretch   = bool.Parse(v[2])
                                  };
             _splashes.Enqueue(splash);
