@@ -6,8 +6,8 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// While its LevelObject is in state "Fire", catches every chosen target within the radius on each
-/// physics step.
+/// While its LevelObject is in state "Fire", catches each chosen target once it is within the radius,
+/// checking on each physics step.
 /// </summary>
 public class Beholder : MonoBehaviour
 {
@@ -65,6 +65,9 @@ public class Beholder : MonoBehaviour
                 if (Vector2.Distance(transform.position, target.transform.position) <= radius)
                 {
                     target.Catch();
+                    // Each target is shot once a burst, so a shield or lucky roll that saved it
+                    // holds until the next Fire.
+                    targets = targets.Where(t => t != target).ToArray();
                 }
             }
             yield return new WaitForFixedUpdate();

@@ -78,6 +78,11 @@ public class CheckTaskAvailable : MonoBehaviour
 
     private void UpdateState()
     {
+        // A disabled marker, such as one past the final state, stays hidden.
+        if (!enabled)
+        {
+            return;
+        }
         // Only the first task of the current state is checked, and only while the object is lit.
         if (levelObject != null && levelObject.CurrentState != null && isLighted && levelObject.CurrentState.Tasks.Count > 0)
         {

@@ -47,4 +47,9 @@ public class ClickableObject : MonoBehaviour
             _levelObject.CurrentStateName = targetState;
         }
     }
+
+    private void OnDestroy()
+    {
+        SceneSingleton<EventManager>.Instance?.RemoveEventListener<LevelMouseEvent>(OnLevelMouseEventHandler);
+    }
 }

@@ -28,6 +28,8 @@ public class CombinationLock : MonoBehaviour
 
     private bool[] solved;
 
+    private bool rewarded;
+
     private void OnEnable()
     {
         // Arrays are reset on every enable, so all wheels count as unsolved again.
@@ -59,9 +61,9 @@ public class CombinationLock : MonoBehaviour
                 count++;
         }
 
-        // Solve runs on every change while all three match, so it can add the resource more than
-        // once.
-        if (count == 3)
+        // The resource is granted the first time all three match; turning a wheel away and back
+        // grants nothing more.
+        if (count == 3 && !rewarded)
         {
             Solve();
         }
@@ -75,6 +77,7 @@ public class CombinationLock : MonoBehaviour
         resourceValue.Resource = resource;
         resourceValue.Count = 1;
         SceneSingleton<Belmera.Game.Level.Level>.Instance.ModifyResourceCount(resourceValue);
+        rewarded = true;
         animator.Play("riddle done");
         Debug.LogError("SOLVED");
     }

@@ -21,10 +21,14 @@ public class ContainerController : MonoBehaviour
     {
         SceneSingleton<Belmera.Common.Events.EventManager>.Instance.AddEventListener<Belmera.Game.Bonuses.BonusEvent> (OnBonusActivate);
 
+        // The copies are made on the first enable only; later enables keep them.
+        if (this.containersСache != null)
+        {
+            return;
+        }
         this.containersСache = new List<GameObject>();
         foreach (var container in containers)
         {
-            // Copies are made in OnEnable, so every enable adds another set of inactive copies.
             var containerCopy =  Instantiate(container);
             containerCopy.SetActive(false);
             this.containersСache.Add(containerCopy);

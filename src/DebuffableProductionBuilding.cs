@@ -31,14 +31,13 @@ public class DebuffableProductionBuilding : MonoBehaviour
         if (this.debuff == obj.Target && obj.EventSubtype == BonusEventType.Activated && this.objectProducer.ProducerState == ObjectProducerEventType.ProductionStarted)
         {
             StartCoroutine(WaitDebuff(this.objectProducer.Progress));
-            // Nothing here turns the particles off again.
             particles.SetActive(true);
         }
     }
 
     /// <summary>
     /// Writing the saved progress every frame undoes any advance; the loop ends once the level no
-    /// longer lists the debuff.
+    /// longer lists the debuff, and the particles go off with it.
     /// </summary>
     private IEnumerator WaitDebuff(float progress)
     {
@@ -47,6 +46,7 @@ public class DebuffableProductionBuilding : MonoBehaviour
             this.objectProducer.Progress = progress;
             yield return null;
         }
+        particles.SetActive(false);
     }
 
     private void OnDestroy()

@@ -13,7 +13,7 @@ public class DelayComponent : MonoBehaviour
     private string nextState;
     private LevelObject levelObject;
 
-    private void Start()
+    private void OnEnable()
     {
         this.levelObject = GetComponent<LevelObject>();
         SceneSingleton<Belmera.Common.Events.EventManager>.Instance.AddEventListener<Belmera.Game.LevelObject.LevelObjectEvent>(OnLevelObjectEvent);
@@ -23,6 +23,9 @@ public class DelayComponent : MonoBehaviour
     {
         if (obj.Target == this.levelObject && obj.EventSubtype == Belmera.Game.LevelObject.LevelObjectEventType.StateChanged)
         {
+            // A state change cancels any pending wait, so only the current state's transition is
+            // queued.
+            this.StopAllCoroutines();
             // The last entry only names a target state; its own delay is never used to wait.
             for (int i = 0; i < stateDelays.Count - 1; ++i)
             {
@@ -32,8 +35,6 @@ public class DelayComponent : MonoBehaviour
                 if (stateDelay.State == levelObject.CurrentStateName && stateDelay.Delay > 0)
                 {
                     this.nextState = stateDelays[i + 1].State;
-                    // A new match cancels any pending wait so only one transition is queued.
-                    this.StopAllCoroutines();
                     StartCoroutine(WaitSec(stateDelay.Delay));
                     return;
                 }

@@ -14,9 +14,9 @@ public class DelayComponentPro : MonoBehaviour
     private LevelObject levelObject;
 
     /// <summary>
-    /// Subscribes in Awake, so state changes before Start are seen too.
+    /// Subscribes in OnEnable, so state changes before Start are seen too.
     /// </summary>
-    private void Awake()
+    private void OnEnable()
     {
         this.levelObject = GetComponent<LevelObject>();
         SceneSingleton<Belmera.Common.Events.EventManager>.Instance.AddEventListener<Belmera.Game.LevelObject.LevelObjectEvent>(OnLevelObjectEvent);
@@ -26,6 +26,8 @@ public class DelayComponentPro : MonoBehaviour
     {
         if (obj.Target == this.levelObject && obj.EventSubtype == Belmera.Game.LevelObject.LevelObjectEventType.StateChanged)
         {
+            // A state change cancels any pending wait, so a stale target is never applied.
+            this.StopAllCoroutines();
             // Each entry names its own target, so order only matters when two entries share the
             // same starting state; the first wins.
             for (int i = 0; i < stateDelays.Count; ++i)
@@ -35,7 +37,6 @@ public class DelayComponentPro : MonoBehaviour
                 if (stateDelay.State1 == levelObject.CurrentStateName && stateDelay.Delay > 0)
                 {
                     this.nextState = stateDelay.State2;
-                    this.StopAllCoroutines();
                     StartCoroutine(WaitSec(stateDelay.Delay));
                     return;
                 }
@@ -59,8 +60,7 @@ public class DelayComponentPro : MonoBehaviour
     }
 
     /// <summary>
-    /// Unsubscribed on disable, but subscription happens only in Awake, so after re-enabling the
-    /// object no longer reacts.
+    /// Unsubscribed on disable and subscribed again on enable.
     /// </summary>
     private void OnDisable()
     {

@@ -53,13 +53,16 @@ public class Epic50 : MonoBehaviour
         {
             units.RemoveAll(u => u.ID != targetID);
         }
-        // All collected sprites go to the first unit found, whichever unit they came from; Release
-        // assumes Fall ran and at least one unit exists.
+        // Each collected sprite goes back to the unit it came from; Release assumes Fall ran and those
+        // units still exist.
         foreach (var child in childrenTransforms)
         {
-            child.parent = units[0].transform;
+            child.parent = units.First(u => u.BodySprite == child || u.ShadowSprite == child).transform;
             child.GetComponent<SpriteRenderer>().sortingLayerName = "LevelObjects";
         }
-        units[0].GetComponent<SimpleYSorter>().enabled = true;
+        foreach (var u in units)
+        {
+            u.GetComponent<SimpleYSorter>().enabled = true;
+        }
     }
 }

@@ -14,7 +14,7 @@ public class MoneyBox : MonoBehaviour
     [SerializeField] private List<SpawnablePrefab> spawnablePrefabs;
     [SerializeField] private GameObject particles;
     private LevelObject levelObject;
-    void Start()
+    void OnEnable()
     {
         levelObject = GetComponent<LevelObject>();
         SceneSingleton<EventManager>.Instance.AddEventListener<Belmera.Game.LevelObject.LevelObjectEvent>(OnLevelObjectEvent);

@@ -28,7 +28,7 @@ public class StateSwitcher : MonoBehaviour
     [SerializeField] private LevelObject targetObject;
     private LevelObject levelObject;
     
-    private void Start()
+    private void OnEnable()
     {
         levelObject = GetComponent<LevelObject>();
         

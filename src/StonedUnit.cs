@@ -7,7 +7,7 @@ public class StonedUnit : MonoBehaviour
     {
         // Firing only after the level has started keeps scene unload and setup destruction from
         // counting as an unstone.
-        if (Belmera.Utils.Singleton.SceneSingleton<Belmera.Game.Level.Level>.Instance.Started)
+        if (Belmera.Utils.Singleton.SceneSingleton<Belmera.Game.Level.Level>.Instance?.Started == true)
         {
             UnstonedHandler?.Invoke();
         }

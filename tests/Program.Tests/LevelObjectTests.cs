@@ -55,6 +55,12 @@ namespace Program.Tests
             Assert.Equal(1f, level.GetResourceCount(key));
             Assert.Equal(new[] { "wheel 1 rotate 0", "riddle done" }, animator.PlayedStates.GetRange(animator.PlayedStates.Count - 2, 2));
             Assert.Contains("Error: SOLVED", Logs);
+            for (int i = 0; i < 10; i++)
+            {
+                first.CurrentStateName = "Idle";
+                first.CurrentStateName = "Turn";
+            }
+            Assert.Equal(1f, level.GetResourceCount(key));
         }
 
         [Fact]
@@ -251,12 +257,14 @@ namespace Program.Tests
             var spot = Scene.Object("Spot").transform;
             spot.position = new Vector3(2, 3, 0);
             var coin = Lo("Coin", "Idle").gameObject;
-            Scene.Add<MoneyBox>(box.gameObject, "particles", Scene.Object("Sparks"), "spawnablePrefabs", new List<SpawnablePrefab>
+            var money = Scene.Add<MoneyBox>(box.gameObject, "particles", Scene.Object("Sparks"), "spawnablePrefabs", new List<SpawnablePrefab>
             {
                 new SpawnablePrefab { Prefab = coin, SpawnPoint = spot, State = "Drop" },
                 new SpawnablePrefab { Prefab = coin, SpawnPoint = spot, State = "" }
             });
             Scene.Frames(1);
+            money.enabled = false;
+            money.enabled = true;
 
             box.CurrentStateName = "Final";
 
@@ -406,7 +414,7 @@ namespace Program.Tests
                 go.AddComponent<SimpleYSorter>();
                 return Scene.Add<HolableUnit>(go, "ID", id, "BodySprite", body, "ShadowSprite", shadow);
             }
-            HolableUnit a = Unit(1), b = Unit(2);
+            HolableUnit a = Unit(1), b = Unit(2), c = Unit(2);
             Scene.Add<MaskSwitcher>(a.BodySprite.gameObject, "nums", new List<int> { 7 });
             Scene.Frames(1);
             Assert.Equal(SpriteMaskInteraction.VisibleOutsideMask, a.BodySprite.GetComponent<SpriteRenderer>().maskInteraction);
@@ -428,8 +436,9 @@ namespace Program.Tests
             epic.Release();
 
             Assert.Same(b.transform, b.ShadowSprite.parent);
+            Assert.Same(c.transform, c.BodySprite.parent);
             Assert.Equal("LevelObjects", shadow.sortingLayerName);
-            Assert.True(b.GetComponent<SimpleYSorter>().enabled);
+            Assert.True(b.GetComponent<SimpleYSorter>().enabled && c.GetComponent<SimpleYSorter>().enabled);
             Scene.Frames(1);
             Assert.Equal(0, shadow.sortingOrder);
             Assert.DoesNotContain(Logs, l => l.StartsWith("Exception"));

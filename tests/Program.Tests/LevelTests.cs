@@ -294,19 +294,32 @@ namespace Program.Tests
             Scene.Fresh();
             Scene.Make<EventManager>();
             var chain = Scene.Make<LevelObject>("_initialState", "A");
-            Scene.Add<DelayComponent>(chain.gameObject, "stateDelays", Structs<DelayComponent>("StateDelay",
+            var delay = Scene.Add<DelayComponent>(chain.gameObject, "stateDelays", Structs<DelayComponent>("StateDelay",
                 new object[] { "State", "A", "Delay", 1f }, new object[] { "State", "B", "Delay", 0.5f }, new object[] { "State", "C" }));
-            var doomed = Scene.Make<LevelObject>("_initialState", "X");
-            Scene.Add<DelayComponentPro>(doomed.gameObject, "stateDelays", Structs<DelayComponentPro>("StateDelay",
+            var doomed = Scene.Make<LevelObject>("_initialState", "W");
+            var pro = Scene.Add<DelayComponentPro>(doomed.gameObject, "stateDelays", Structs<DelayComponentPro>("StateDelay",
                 new object[] { "State1", "X", "Delay", 0.5f, "State2", "Destroy" }));
 
             EngineHost.Run(0.9f);
             Assert.Equal("A", chain.CurrentStateName);
-            Assert.True(doomed == null);
             EngineHost.Run(0.2f);
             Assert.Equal("B", chain.CurrentStateName);
             EngineHost.Run(0.5f);
             Assert.Equal("C", chain.CurrentStateName);
+            delay.enabled = pro.enabled = false;
+            delay.enabled = pro.enabled = true;
+            chain.CurrentStateName = "A";
+            doomed.CurrentStateName = "X";
+            EngineHost.Run(0.3f);
+            doomed.CurrentStateName = "W";
+            EngineHost.Run(0.8f);
+            Assert.Equal("B", chain.CurrentStateName);
+            Assert.False(doomed == null);
+            chain.CurrentStateName = "Z";
+            doomed.CurrentStateName = "X";
+            EngineHost.Run(0.6f);
+            Assert.Equal("Z", chain.CurrentStateName);
+            Assert.True(doomed == null);
         }
 
         [Fact]
@@ -343,7 +356,7 @@ namespace Program.Tests
                 "states", new List<string> { "Run" }, "shieldBonus", shieldBonus, "circleCollider", collider, "stonePrefab", stone);
             var worker = Worker(basePoint, "Run");
             var caught = Target(worker, 0, null);
-            var lucky = Target(Scene.Make<LevelObject>("_initialState", "Run").gameObject, 100, null);
+            var lucky = Target(Scene.Make<LevelObject>("_initialState", "Run").gameObject, 90, null);
             var shielded = Target(Scene.Make<LevelObject>("_initialState", "Run").gameObject, 0, shield);
             var beholder = Scene.Make<LevelObject>("_initialState", "Idle");
             Scene.Add<Beholder>(beholder.gameObject, "radius", 10f);
@@ -353,7 +366,7 @@ namespace Program.Tests
             Scene.Frames(5);
 
             beholder.CurrentStateName = "Fire";
-            Scene.Frames(2);
+            Scene.Frames(50);
             Assert.Equal("Caught", worker.GetComponent<LevelObject>().CurrentStateName);
             Assert.Null(worker.GetComponent<WorkerComponent>().CurrentTask);
             Assert.False(house.GetComponent<WorkComponent>().WorkStarted);
