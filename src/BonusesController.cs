@@ -150,6 +150,10 @@ public class BonusesController : MonoBehaviour {
             List<BonusButton> possibleBonuses = bonuses.Where(b => !b.gameObject.activeSelf).ToList();
             possibleBonuses.Remove(antigoneBonusButton.GetComponent<BonusButton>());
             var count = possibleBonuses.Count();
+            // With every button already shown there is none left to add.
+            if (count == 0) {
+                return;
+            }
             var luckyBonus = possibleBonuses[UnityEngine.Random.Range(0, count)];
             luckyBonus.gameObject.SetActive(true);
             this._isLucky = true;

@@ -63,6 +63,11 @@ public class PortalableUnit : MonoBehaviour
         SceneSingleton<EventManager>.Instance.AddEventListener<BonusEvent>(OnBonusEvent);
     }
 
+    private void OnDestroy()
+    {
+        SceneSingleton<EventManager>.Instance?.RemoveEventListener<BonusEvent>(OnBonusEvent);
+    }
+
     //Stacking is not supported yet (and probably won't be needed), it will break the game
     private void OnBonusEvent(BonusEvent obj)
     {

@@ -76,6 +76,11 @@ public class SlowableUnit : MonoBehaviour
         SceneSingleton<EventManager>.Instance.AddEventListener<BonusEvent>(OnBonusEvent);
     }
 
+    private void OnDestroy()
+    {
+        SceneSingleton<EventManager>.Instance?.RemoveEventListener<BonusEvent>(OnBonusEvent);
+    }
+
     private void OnBonusEvent(BonusEvent obj)
     {
         if (obj.Target == shieldBonus)

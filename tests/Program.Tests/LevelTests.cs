@@ -64,14 +64,19 @@ namespace Program.Tests
             var seen = Seen<BonusButtonEvent>();
             Assert.False(Button(restricted, 1f).gameObject.activeSelf);
 
-            EngineHost.Run(1.9f);
+            Time.timeScale = 2;
+            EngineHost.Run(0.9f);
             Assert.False(Ready(button));
             EngineHost.Run(0.2f);
             Assert.True(Ready(button));
+            Time.timeScale = 1;
+            BonusButton.Decrease(1f, bonus);
             button.Activate();
             Assert.Equal(new[] { bonus }, level.GetBonuses<Bonus>());
             Assert.False(Ready(button));
             Assert.Contains("Error: Sound is nullAntigone", EngineHost.Logs);
+            Scene.Frames(1);
+            Assert.Equal(2, seen.Count);
             EngineHost.Run(1.1f);
             Assert.Empty(level.GetBonuses<Bonus>());
             BonusButton.Decrease(1.9f, bonus);
@@ -119,6 +124,12 @@ namespace Program.Tests
                 "antigoneBonusButton", antigone.gameObject, "luckyBonuses", new List<Bonus>());
             Assert.True(antigone.gameObject.activeSelf);
             Assert.False(other.gameObject.activeSelf);
+
+            Scene.WithManagers().SavePersistentResourceCount("Speed", 3);
+            Scene.RunningLevel();
+            Scene.Make<BonusesController>("equipTable", table, "bonuses", new List<BonusButton> { Button(reduce, 1f, false) },
+                "antigoneBonusButton", Scene.Object("None"), "luckyBonuses", new List<Bonus> { reduce });
+            Assert.DoesNotContain(EngineHost.Logs, l => l.StartsWith("Exception"));
         }
 
         [Fact]
@@ -419,6 +430,10 @@ namespace Program.Tests
             EngineHost.Run(1.1f);
             Assert.Equal(3f, unit.Speed);
             Assert.Equal(new[] { "Invisible", "Run", "Invisible", "Run", "Invisible", "Run" }, animator.PlayedStates);
+            Object.Destroy(unit.gameObject);
+            Scene.Frames(1);
+            var listeners = Scene.Get<Dictionary<Type, Delegate>>(EventManager.Instance, "_listeners")[typeof(BonusEvent)];
+            Assert.DoesNotContain(listeners?.GetInvocationList() ?? Array.Empty<Delegate>(), d => d.Target is PortalableUnit);
         }
 
         [Fact]

@@ -80,8 +80,8 @@ namespace Level.Bonuses
             useCount = 0;
             SceneSingleton<Belmera.Common.Events.EventManager>.Instance.AddEventListener<BonusEvent>(OnBonusEvent);
 
-            // A bonus restricted by the level hides the button, so no tooltip or cooldown state is
-            // set for it.
+            // A bonus restricted by the level hides the button, so no tooltip, cooldown state or
+            // Decrease handler is set for it.
             if (((MegaraLevelConfig)SceneSingleton<Belmera.Game.Level.Level>.Instance.LevelConfig).RestrictedBonuses.Contains(Bonus))
             {
                 gameObject.SetActive(false);
@@ -92,10 +92,9 @@ namespace Level.Bonuses
                     + SceneSingleton<LocalizationManager>.Instance.GetString(_descriptionKey);
                 // Every button starts in cooldown and must fill once before its first use.
                 SetStateForCooldown();
+                Decrease += DecreaseCooldown;
             }
 
-
-            Decrease += DecreaseCooldown;
 
 			MegaraPlayerProfile profile = SceneSingleton<ProfileManager>.Instance.GetActiveProfile<MegaraPlayerProfile>();
 			// The perk applies only when the stored count is exactly 1.
@@ -193,7 +192,7 @@ namespace Level.Bonuses
             
             
             
-            _currentCooldown += Time.deltaTime * Time.timeScale;
+            _currentCooldown += Time.deltaTime;
 
             if (_bonusActive)
             {
@@ -276,10 +275,10 @@ namespace Level.Bonuses
 
         public void DecreaseCooldown(float time, Bonus bonus)
         {
-            if(!_bonusActive && bonus == Bonus) 
+            if(!_bonusActive && !_button.interactable && bonus == Bonus) 
             {
-                // Positive time brings readiness closer and negative time pushes it back. The
-                // counter is clamped at 0.
+                // Only a cooldown moves: positive time brings readiness closer and negative time
+                // pushes it back. The counter is clamped at 0.
                 _currentCooldown = Mathf.Max(0, _currentCooldown + time);
             }
         }
