@@ -138,7 +138,7 @@ public class BeholderTarget : MonoBehaviour
         navGraphAgent.Speed = 0.009f;
     }
 
-    private void OnDestroy()
+    private void OnDisable()
     {
         SceneSingleton<EventManager>.Instance?.RemoveEventListener<LevelObjectEvent>(OnLevelObjectEvent);
         SceneSingleton<EventManager>.Instance?.RemoveEventListener<BonusEvent>(OnBonusEvent);
