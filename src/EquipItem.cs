@@ -47,13 +47,9 @@ public class EquipItem : ScriptableObject
         }
         var profile = SceneSingleton<ProfileManager>.Instance.GetActiveProfile<MegaraPlayerProfile>();
         // The set counter is keyed by the set enum name and holds how many selected pieces belong
-        // to that set. The piece saved in its slot was counted when it was selected, in an earlier
-        // session too, so restoring it does not count it again.
-        if (!profile.Equip.TryGetValue(Part, out string saved) || saved != name)
-        {
-            float newNumber = profile.GetPersistentResourceCount(Set.ToString());
-            profile.SavePersistentResourceCount(Set.ToString(), newNumber + 1);
-        }
+        // to that set.
+        float newNumber = profile.GetPersistentResourceCount(Set.ToString());
+        profile.SavePersistentResourceCount(Set.ToString(), newNumber + 1);
         if (PassiveAbility)
         {
             profile.SavePersistentResourceCount(PassiveAbility.name, 1);

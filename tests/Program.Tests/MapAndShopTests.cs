@@ -151,7 +151,6 @@ namespace Program.Tests
             _profile.SavePersistentResourceCount("Helmet_Work", 1);
             _profile.SavePersistentResourceCount("Helmet_Speed", 1);
             _profile.Equip[EquipPart.Helmet] = "Helmet_Work";
-            _profile.SavePersistentResourceCount("Work", 1);
             var a = Slot(work);
             var b = Slot(speed);
             var group = Group(Icon(), a, b);
@@ -192,7 +191,6 @@ namespace Program.Tests
             _indicators.Add(Indicator(table, 3));
             _indicators.Add(Indicator(table, 4));
             var slots = new List<EquipButton>();
-            _profile.SavePersistentResourceCount("Work", 3);
             foreach (var part in new[] { EquipPart.Helmet, EquipPart.Body, EquipPart.Legs })
             {
                 _profile.Equip[part] = "Work" + part;
