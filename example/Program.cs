@@ -89,7 +89,7 @@ if (levelLoaded && Until(() => start.gameObject.activeInHierarchy, 2))
     Say($"end: {house.name} {house.CurrentStateName}, {gold.name} {GameLevel.Instance.GetResourceCount(gold)}");
 }
 
-// Off Windows there is no user32 for the window title call (J02): not a fault of the start.
+// Off Windows there is no user32 for the window title call: not a fault of the start.
 var errors = EngineHost.Logs.Where(l => l.StartsWith("Exception:")
     && !(l.Contains("DllNotFoundException") && l.Contains("user32") && !OperatingSystem.IsWindows())).ToList();
 foreach (string l in EngineHost.Logs.Where(l => l.StartsWith("Exception:")))
