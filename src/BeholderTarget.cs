@@ -24,7 +24,7 @@ public class BeholderTarget : MonoBehaviour
 
     private const string LUCKY_SHIELD = "LuckyShield";
 
-    public static Action TargetCaugthHandler;
+    public static Action TargetCaughtHandler;
 
     [Header("Герой не должен подвергаться обстрелу")]
     [SerializeField] private bool isNotTarget;
@@ -77,7 +77,7 @@ public class BeholderTarget : MonoBehaviour
     public void DoStone()
     {
         circleCollider.enabled = false;
-        TargetCaugthHandler?.Invoke();
+        TargetCaughtHandler?.Invoke();
         Instantiate(stonePrefab, transform.position, Quaternion.identity);
         Destroy(gameObject);
     }

@@ -36,13 +36,13 @@ public class BonusLevelButton : MonoBehaviour ,IPointerEnterHandler
         // Without a meta resource set, interactability is left as it is.
         if (_metaResource != null)
         {
-            var allMetas = (int) ProfileManager.Instance
+            var hasMetaResource = (int) ProfileManager.Instance
                 .GetActiveProfile<MegaraPlayerProfile>()
                 .GetPersistentResourceCount(_metaResource.name) > 0;
 
             // AND-ing keeps an already disabled button disabled; a count of zero disables it, any
             // positive count leaves it unchanged.
-            _button.interactable &= allMetas;
+            _button.interactable &= hasMetaResource;
         }
 
         var res = ProfileManager.Instance.GetActiveProfile<MegaraPlayerProfile>().GetLevelResult(_levelScene);

@@ -31,7 +31,7 @@ public class CircleLayoutGroup : MonoBehaviour
         Level.ContextMenu.ContextMenu.OnMenuShow -= ShowMenu;
     }
 
-    void ShowMenu(int x)
+    void ShowMenu(int buttonCount)
     {
         // Children are re-read on every show because buttons may be toggled between openings.
         Init();
@@ -40,7 +40,7 @@ public class CircleLayoutGroup : MonoBehaviour
         {
             if (!button.gameObject.activeSelf) continue;
             Vector3 locationDirection = (Quaternion.AngleAxis(
-                 (360 - i * (360f / x) + 90), Vector3.forward
+                 (360 - i * (360f / buttonCount) + 90), Vector3.forward
                  ) * Vector3.right);
             locationDirection.z = 0;
             button.localPosition = locationDirection * distanceFromCenter;

@@ -15,23 +15,23 @@ public class ContainerController : MonoBehaviour
     /// <summary>
     /// Copies hold the containers' original configuration, matched by index, and stay inactive.
     /// </summary>
-    private List<GameObject> containersСache;
+    private List<GameObject> containersCache;
     
     private void OnEnable() 
     {
         SceneSingleton<Belmera.Common.Events.EventManager>.Instance.AddEventListener<Belmera.Game.Bonuses.BonusEvent> (OnBonusActivate);
 
         // The copies are made on the first enable only; later enables keep them.
-        if (this.containersСache != null)
+        if (this.containersCache != null)
         {
             return;
         }
-        this.containersСache = new List<GameObject>();
+        this.containersCache = new List<GameObject>();
         foreach (var container in containers)
         {
             var containerCopy =  Instantiate(container);
             containerCopy.SetActive(false);
-            this.containersСache.Add(containerCopy);
+            this.containersCache.Add(containerCopy);
         }
     }
 
@@ -66,7 +66,7 @@ public class ContainerController : MonoBehaviour
             // copy at the same index.
             if (container == null)
             {
-                this.containers[i] = Instantiate(this.containersСache[i]);
+                this.containers[i] = Instantiate(this.containersCache[i]);
                 this.containers[i].SetActive(true);
             }
             else 

@@ -13,7 +13,7 @@ using UnityEngine.UI;
 public class EquipButtonGroup : MonoBehaviour
 {
     public static Action InitHandler;
-    public static Action UpdateHanlder;
+    public static Action UpdateHandler;
     [SerializeField] private Image icon;
     [SerializeField] private SetIcon setIcon;
     [SerializeField] private List<EquipButton> equipBtns;
@@ -83,9 +83,9 @@ public class EquipButtonGroup : MonoBehaviour
         }
     }
 
-    public void AddToList(EquipButton toggle)
+    public void AddToList(EquipButton button)
     {
-        if (equipButtons.Contains(toggle))
+        if (equipButtons.Contains(button))
         {
             return;
         }
@@ -93,16 +93,16 @@ public class EquipButtonGroup : MonoBehaviour
         // list.
         if (equipButtons.Count == 0)
         {
-            part = toggle.EquipItem.Part;
+            part = button.EquipItem.Part;
         }
-        equipButtons.Add(toggle);
+        equipButtons.Add(button);
     }
 
-    internal void SetSelected(EquipButton toggle)
+    internal void SetSelected(EquipButton selectedButton)
     {
         foreach (EquipButton button in equipButtons)
         {
-            if (button != toggle)
+            if (button != selectedButton)
             {
                 button.SetUnselected();
                 continue;
@@ -113,13 +113,12 @@ public class EquipButtonGroup : MonoBehaviour
             // Expects at least three sprites: index 0 highlighted, 1 normal, 2 pressed.
             icon.sprite = button.EquipItem.BigButtonSprites[1];
             var iconButton = icon.GetComponent<Button>();
-            var spriteState = new SpriteState();
-            spriteState = iconButton.spriteState;
+            var spriteState = iconButton.spriteState;
             spriteState.highlightedSprite = button.EquipItem.BigButtonSprites[0];
             spriteState.pressedSprite = button.EquipItem.BigButtonSprites[2];
             iconButton.spriteState = spriteState;
         }
-        UpdateHanlder?.Invoke();
+        UpdateHandler?.Invoke();
     }
 
     public Set GetSelectedItemSet()

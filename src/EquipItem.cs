@@ -48,8 +48,8 @@ public class EquipItem : ScriptableObject
         var profile = SceneSingleton<ProfileManager>.Instance.GetActiveProfile<MegaraPlayerProfile>();
         // The set counter is keyed by the set enum name and holds how many selected pieces belong
         // to that set.
-        float newNumber = profile.GetPersistentResourceCount(Set.ToString());
-        profile.SavePersistentResourceCount(Set.ToString(), newNumber + 1);
+        float count = profile.GetPersistentResourceCount(Set.ToString());
+        profile.SavePersistentResourceCount(Set.ToString(), count + 1);
         if (PassiveAbility)
         {
             profile.SavePersistentResourceCount(PassiveAbility.name, 1);
@@ -67,9 +67,9 @@ public class EquipItem : ScriptableObject
         if (isSelected)
         {
             var profile = SceneSingleton<ProfileManager>.Instance.GetActiveProfile<MegaraPlayerProfile>();
-            float newNumber = profile.GetPersistentResourceCount(Set.ToString());
+            float count = profile.GetPersistentResourceCount(Set.ToString());
           
-            profile.SavePersistentResourceCount(Set.ToString(), newNumber - 1);
+            profile.SavePersistentResourceCount(Set.ToString(), count - 1);
 
             if(PassiveAbility)
             {
@@ -79,30 +79,30 @@ public class EquipItem : ScriptableObject
         }    
     }
     /// <summary>
-    /// Editor-only source for LoadSpites, which picks sprites by their names.
+    /// Editor-only source for LoadSprites, which picks sprites by their names.
     /// </summary>
     [SerializeField] private ScriptableSpriteList spriteList;
     [Button]
-    public void LoadSpites()
+    public void LoadSprites()
     {
         foreach (var item in spriteList.SpriteList)
         {
-            string name = item.name;
-            bool setCheck = name.Contains(Set.ToString().ToLower());
+            string spriteName = item.name;
+            bool setCheck = spriteName.Contains(Set.ToString().ToLower());
 
-            if (name.Contains(Part.ToString().ToLower()) && setCheck)
+            if (spriteName.Contains(Part.ToString().ToLower()) && setCheck)
             {
-                if(name.Contains("big"))
+                if(spriteName.Contains("big"))
                 {
                     SpriteForWindow = item;
                 }
 
-                else if(name.Contains("locked"))
+                else if(spriteName.Contains("locked"))
                 {
                     LockedIconSprite = item;
                 }
 
-                else if(name.Contains("normal"))
+                else if(spriteName.Contains("normal"))
                 {
                     BoughtIconSprite = item;
                 }

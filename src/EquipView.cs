@@ -16,7 +16,7 @@ public class EquipView : MonoBehaviour
 
     private void Start()
     {
-        gameObject.SetActive(LoadSelectedItem());
+        gameObject.SetActive(IsSavedItem());
     }
 
     private void OnItemSelected(EquipItem selectedItem)
@@ -28,7 +28,7 @@ public class EquipView : MonoBehaviour
         }
     }
 
-    private bool LoadSelectedItem()
+    private bool IsSavedItem()
     {
         Profile.MegaraPlayerProfile profile =  SceneSingleton<Belmera.Common.Profiles.ProfileManager>.Instance.GetActiveProfile<Profile.MegaraPlayerProfile>();
         if (!profile.Equip.ContainsKey(item.Part))

@@ -19,11 +19,11 @@ public class Goat : MonoBehaviour
     [SerializeField] private List<Transform> jumpPoints;
     [SerializeField] private float speed = 3f;
     private float minDist = 0.2f;
-    private Vector3 velocity = new Vector3();
+    private Vector3 lift = new Vector3();
     private LevelObject levelObject;
-    private int indx;
+    private int targetIndex;
     [SerializeField] private AnimationCurve animationCurve;
-    private float time, normalize;
+    private float time, progress;
     private GoatPoint currentPoint;
     private Animator animator;
 
@@ -57,7 +57,7 @@ public class Goat : MonoBehaviour
             var point = jumpPoints[i].GetComponent<GoatPoint>();
             if (point.IsFree && currentPoint != point)
             {
-                indx = i;
+                targetIndex = i;
                 free = true; 
                 break;
             }
@@ -77,12 +77,12 @@ public class Goat : MonoBehaviour
     {
         // Distance is taken in 2D while Lerp moves in 3D, so z changes linearly and does not
         // affect the stop check.
-        float distance = Vector2.Distance(transform.position, jumpPoints[indx].position);
+        float distance = Vector2.Distance(transform.position, jumpPoints[targetIndex].position);
         Vector3 startPos = transform.position;
         isGrounded = false;
         time = 0f;
 
-        Vector3 direction = jumpPoints[indx].position - startPos;
+        Vector3 direction = jumpPoints[targetIndex].position - startPos;
 
         animator.SetFloat("VelocityX", direction.x);
         animator.SetFloat("VelocityY", direction.y);
@@ -93,32 +93,32 @@ public class Goat : MonoBehaviour
             // time grows by speed every frame and is then divided by distance over speed, so
             // progress goes as speed squared over distance. For example, at speed 3 and distance 6
             // one second gives 1.5, which is clamped to the target.
-            normalize = (time) / (distance / speed);
+            progress = time / (distance / speed);
 
-            velocity.y = animationCurve.Evaluate(normalize);
+            lift.y = animationCurve.Evaluate(progress);
 
             // The curve adds vertical lift that scales with jump length and jumpHeight on top of
             // the straight path.
-            transform.position = Vector3.Lerp(startPos, jumpPoints[indx].position, normalize) + velocity * distance * jumpHeight;
-            if (Vector2.Distance(transform.position, jumpPoints[indx].position) < minDist || normalize >= 1)
+            transform.position = Vector3.Lerp(startPos, jumpPoints[targetIndex].position, progress) + lift * distance * jumpHeight;
+            if (Vector2.Distance(transform.position, jumpPoints[targetIndex].position) < minDist || progress >= 1)
             {
-                transform.position = jumpPoints[indx].position;
+                transform.position = jumpPoints[targetIndex].position;
                 levelObject.CurrentStateName = "Idle";
                 isGrounded = true;
-                jumpPoints[indx].GetComponent<GoatPoint>().SetGoat(GetComponent<LevelObject>());
+                jumpPoints[targetIndex].GetComponent<GoatPoint>().SetGoat(GetComponent<LevelObject>());
                 // Only cyclic goats release the point they left, otherwise it stays "Goated".
                 if (isCyclic)
                     currentPoint.SetFree();
-                currentPoint = jumpPoints[indx].GetComponent<GoatPoint>();
+                currentPoint = jumpPoints[targetIndex].GetComponent<GoatPoint>();
 
                 // Landing on points with index 2 and above pauses the goat. Index 3 sets the lever
                 // state and index 4 slows later jumps. Both are used for level 20.
-                if (indx > 1)
+                if (targetIndex > 1)
                 {
                     levelObject.CurrentStateName = "Pause";
-                    if (indx == 3)
+                    if (targetIndex == 3)
                         lever.CurrentStateName = leverState;
-                    if (indx == 4)
+                    if (targetIndex == 4)
                         speed = 1.5f;
                 }
             }

@@ -18,9 +18,9 @@ public class HiddenObjectCounter : MonoBehaviour
     private void Start()
     {
         // The total is fixed here and is not counted from the scene.
-        var totalCheckers = 40;
+        var total = 40;
         var current = SceneSingleton<ProfileManager>.Instance.GetActiveProfile<MegaraPlayerProfile>().GetPersistentResourcesCount(resourceName);
         // For example, 7 collected gives "7/40".
-        counter.SetText(current.ToString() + "/" + totalCheckers);
+        counter.SetText(current.ToString() + "/" + total);
     }
 }

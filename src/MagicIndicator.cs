@@ -31,11 +31,11 @@ public class MagicIndicator : MonoBehaviour
     private void OnResources(ResourceValueEvent obj)
     {
         // The count is cast to int, so a value such as 0.5 truncates to 0 and counts as empty.
-        var res = (int)SceneSingleton<Belmera.Game.Level.Level>.Instance.GetResourceCount(_resource);
+        var count = (int)SceneSingleton<Belmera.Game.Level.Level>.Instance.GetResourceCount(_resource);
 
-        if (res > 0)
+        if (count > 0)
         {
-            if (_isShowed == false)
+            if (!_isShowed)
             {
                 _isShowed = true;
                 Show?.Invoke();
@@ -43,7 +43,7 @@ public class MagicIndicator : MonoBehaviour
         }
         else
         {
-            if (_isShowed == true)
+            if (_isShowed)
             {
                 _isShowed = false;
                 Hide?.Invoke();

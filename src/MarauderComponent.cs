@@ -6,11 +6,11 @@ using Belmera.Game.LevelObject;
 /// </summary>
 public class MarauderComponent : MonoBehaviour
 {
-    private string currState;
+    private string savedState;
 
     private string nameTag = "BuildingProduction";
     private string nameState = "StopWorking";
-    private LevelObject tempLevelObject;
+    private LevelObject building;
 
     private void OnTriggerEnter2D(Collider2D other)
     {
@@ -18,9 +18,9 @@ public class MarauderComponent : MonoBehaviour
         {
             // Only one building is remembered; entering a second before leaving the first
             // overwrites the saved state.
-            tempLevelObject = other.GetComponent<LevelObject>();
-            currState = tempLevelObject.CurrentStateName;
-            tempLevelObject.CurrentStateName = nameState;
+            building = other.GetComponent<LevelObject>();
+            savedState = building.CurrentStateName;
+            building.CurrentStateName = nameState;
         }
     }
 
@@ -28,7 +28,7 @@ public class MarauderComponent : MonoBehaviour
     {
         if (other.CompareTag(nameTag))
         {
-            tempLevelObject.CurrentStateName = currState;
+            building.CurrentStateName = savedState;
         }
     }
 }

@@ -15,7 +15,7 @@ public class MaskSwitcher : MonoBehaviour
     /// </summary>
     void Start()
     {
-        var num = int.Parse((SceneSingleton<Belmera.Game.Level.Level>.Instance.LevelConfig as MegaraLevelConfig).LevelNum);
-        GetComponent<SpriteRenderer>().maskInteraction = nums.Contains(num) ? SpriteMaskInteraction.VisibleOutsideMask : SpriteMaskInteraction.None;
+        var levelNum = int.Parse((SceneSingleton<Belmera.Game.Level.Level>.Instance.LevelConfig as MegaraLevelConfig).LevelNum);
+        GetComponent<SpriteRenderer>().maskInteraction = nums.Contains(levelNum) ? SpriteMaskInteraction.VisibleOutsideMask : SpriteMaskInteraction.None;
     }
 }

@@ -14,7 +14,7 @@ using UnityEngine;
 public class MetaAbilityController : MonoBehaviour
 {
     public static System.Action <Bonus> BonusUnlockedHandler;
-    public static System.Action SetEquipedHandler;
+    public static System.Action SetEquippedHandler;
 
     [SerializeField] private EquipTable equipTable;
     [SerializeField] private List<MetaAbility> metaAbilities;
@@ -30,7 +30,7 @@ public class MetaAbilityController : MonoBehaviour
 
     private void Awake()
     {
-        EquipButtonGroup.UpdateHanlder += UpdateAbilities;
+        EquipButtonGroup.UpdateHandler += UpdateAbilities;
         EquipButtonGroup.InitHandler += OnGroupsInited;
         profile = SceneSingleton<Belmera.Common.Profiles.ProfileManager>.Instance.GetActiveProfile<Profile.MegaraPlayerProfile>();
     }
@@ -103,9 +103,9 @@ public class MetaAbilityController : MonoBehaviour
                     if (setCountPair.Value >= 5)
                     {
                         BonusUnlockedHandler?.Invoke(equipSet.FiveItems);
-                        // A full set of five also raises SetEquipedHandler, once per matching
+                        // A full set of five also raises SetEquippedHandler, once per matching
                         // table entry.
-                        SetEquipedHandler?.Invoke();
+                        SetEquippedHandler?.Invoke();
                     }
                 }
             }
@@ -114,7 +114,7 @@ public class MetaAbilityController : MonoBehaviour
 
     private void OnDestroy()
     {
-        EquipButtonGroup.UpdateHanlder -= UpdateAbilities;
+        EquipButtonGroup.UpdateHandler -= UpdateAbilities;
         EquipButtonGroup.InitHandler -= OnGroupsInited;
     }
 }

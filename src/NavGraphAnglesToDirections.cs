@@ -20,8 +20,8 @@ public class NavGraphAnglesToDirections : MonoBehaviour
         {
             // Angles are cumulative, e.g. steps of 45 give 45, 90, 135 and so on degrees.
             currDegree += possibleDirections[i];
-            Quaternion myQuat = Quaternion.AngleAxis(currDegree, Vector3.forward);
-            directions[i] = myQuat * Vector3.right;
+            Quaternion rotation = Quaternion.AngleAxis(currDegree, Vector3.forward);
+            directions[i] = rotation * Vector3.right;
         }
     }
 

@@ -28,9 +28,8 @@ public class PalletController : MonoBehaviour
         do
         {
             yield return new WaitForEndOfFrame();
-        } while (objectProducer.GetProducrionPoint() == null);
-        var prod = objectProducer.GetProducrionPoint().transform.GetChild(0);
-        palletAnimator = prod.GetComponent<Animator>();
+        } while (objectProducer.GetProductionPoint() == null);
+        palletAnimator = objectProducer.GetProductionPoint().transform.GetChild(0).GetComponent<Animator>();
         palletAnimator.Play("idle");
         palletPoint = objectProducer.OutPosition;
         basePoint = objectProducer.BasePosition;

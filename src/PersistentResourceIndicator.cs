@@ -28,7 +28,7 @@ public class PersistentResourceIndicator : MonoBehaviour
         SceneSingleton<EventManager>.Instance.AddEventListener<ResourceValueEvent>(OnResources);
     }
 
-    private void OnResources(ResourceValueEvent levelEvent)
+    private void OnResources(ResourceValueEvent resourceEvent)
     {
         UpdateResources();
     }

@@ -30,9 +30,9 @@ public class PortalFilled : MonoBehaviour
         }
     }
 
-    private void SpawnParticles(Transform transform)
+    private void SpawnParticles(Transform unitTransform)
     {
         if (!particle) return;
-        Instantiate(particle, transform.position + particlesOffset, Quaternion.identity);
+        Instantiate(particle, unitTransform.position + particlesOffset, Quaternion.identity);
     }
 }

@@ -29,22 +29,22 @@ public class SetIndicator: MonoBehaviour
         {
             checkMark.SetActive(true);
         }
-        foreach (EquipSet equipSet1 in equipTable.EquipSets)
+        foreach (EquipSet entry in equipTable.EquipSets)
         {
-            string str = string.Empty;
-            if (equipSet1.Set == equipSet)
+            string bonusKey = string.Empty;
+            if (entry.Set == equipSet)
             {
                 // Any needCount other than 3, 4 or 5 leaves the key empty.
                 switch (needCount)
                 {
-                    case 3: str = equipSet1.ThreeItems.name.ToString();
+                    case 3: bonusKey = entry.ThreeItems.name;
                         break;
-                    case 4: str = equipSet1.FourItems.name.ToString();
+                    case 4: bonusKey = entry.FourItems.name;
                         break;
-                    case 5: str = equipSet1.FiveItems.name.ToString();
+                    case 5: bonusKey = entry.FiveItems.name;
                         break; 
                 }
-                bonusDescriptionText.SetText(SceneSingleton<LocalizationManager>.Instance.GetString(str));
+                bonusDescriptionText.SetText(SceneSingleton<LocalizationManager>.Instance.GetString(bonusKey));
                 // Stops at the first table entry for the set; sets missing from the table leave
                 // the text unchanged.
                 return;

@@ -73,19 +73,19 @@ public class SplashManager : MonoBehaviour
         string[]      lines   = File.ReadAllLines(cfgFile);
 
         _splashes = new Queue<SplashImage>();
-        foreach (string vs in lines)
+        foreach (string line in lines)
         {
-            if (string.IsNullOrEmpty(vs) || vs[0] == '#')
+            if (string.IsNullOrEmpty(line) || line[0] == '#')
             {
                 continue;
             }
 
-            string[]    v      = vs.Split(';');
+            string[]    fields = line.Split(';');
             SplashImage splash = new SplashImage()
                                  {
-                                     ImageName = v[0],
-                                     Duration  = float.Parse(v[1], CultureInfo.InvariantCulture),
-                                     Stretch   = bool.Parse(v[2])
+                                     ImageName = fields[0],
+                                     Duration  = float.Parse(fields[1], CultureInfo.InvariantCulture),
+                                     Stretch   = bool.Parse(fields[2])
                                  };
             _splashes.Enqueue(splash);
         }

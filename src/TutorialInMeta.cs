@@ -58,11 +58,11 @@ public class TutorialInMeta : MonoBehaviour
 		SceneSingleton<EventManager>.Instance.AddEventListener<DialogEvent>(OnDialogEvent);
 	}
 
-	public void NextStep(int num = 0)
+	public void NextStep(int step = 0)
 	{
 		// Advances only when the caller passes the current step, so stale or repeated calls do
 		// nothing.
-		if (num != this.currentStep)
+		if (step != this.currentStep)
 			return;
 
 		this.currentStep++;

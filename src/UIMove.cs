@@ -9,7 +9,7 @@ public class UIMove : MonoBehaviour
     /// Opening a panel broadcasts itself so every other panel slides back; HideAll passes null, so
     /// all panels slide back.
     /// </summary>
-    public static Action<UIMove> HidingHander;
+    public static Action<UIMove> HidingHandler;
 
     enum Direction
     {
@@ -39,10 +39,10 @@ public class UIMove : MonoBehaviour
     {
         dir = Direction.Close;
         rect = GetComponent<RectTransform>();
-        HidingHander += OnElemenHiding;
+        HidingHandler += OnElementHiding;
     }
 
-    private void OnElemenHiding(UIMove obj)
+    private void OnElementHiding(UIMove obj)
     {
         if (obj == this)
             return;
@@ -71,17 +71,17 @@ public class UIMove : MonoBehaviour
 
     public void HideAll()
     {
-        HidingHander?.Invoke(null);
+        HidingHandler?.Invoke(null);
     }
 
     private IEnumerator Moving()
     {
-		HidingHander?.Invoke(this);
+		HidingHandler?.Invoke(this);
 		this.dir = Direction.Forward;
         time = 0f;
         distance = Vector2.Distance(rect.anchoredPosition, endPos);
         
-        Vector2 startPos = rect.anchoredPosition;
+        Vector2 fromPos = rect.anchoredPosition;
         normalizedTime = 0f;
         // Assumes opening moves right; if endPos.x is not greater than the current x, the loop is
         // skipped and the panel is marked Open without moving.
@@ -95,7 +95,7 @@ public class UIMove : MonoBehaviour
             yield return null;
 
             // Lerp clamps t to 0..1, so an overshooting frame lands exactly on endPos.
-            rect.anchoredPosition = Vector2.Lerp(startPos, this.endPos, normalizedTime);
+            rect.anchoredPosition = Vector2.Lerp(fromPos, this.endPos, normalizedTime);
         }
 
         dir = Direction.Open;
@@ -107,9 +107,8 @@ public class UIMove : MonoBehaviour
         time = 0f;
         distance = Vector2.Distance(rect.anchoredPosition, this.startPos);
 
-        // Local copy shadows the field so the lerp starts from the current position, not the
-        // serialized start.
-        Vector2 startPos = rect.anchoredPosition;
+        // The lerp starts from the current position, not the serialized start.
+        Vector2 fromPos = rect.anchoredPosition;
         normalizedTime = 0f;
         while (rect.anchoredPosition.x > this.startPos.x && normalizedTime < 1f)
         {
@@ -118,7 +117,7 @@ public class UIMove : MonoBehaviour
             normalizedTime = time / (distance / speed);
             yield return null;
 
-            rect.anchoredPosition = Vector2.Lerp(startPos, this.startPos, normalizedTime);
+            rect.anchoredPosition = Vector2.Lerp(fromPos, this.startPos, normalizedTime);
         }
 
         dir = Direction.Close;
@@ -126,6 +125,6 @@ public class UIMove : MonoBehaviour
 
     private void OnDestroy()
     {
-        HidingHander -= OnElemenHiding;
+        HidingHandler -= OnElementHiding;
     }
 }

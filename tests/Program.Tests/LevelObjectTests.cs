@@ -563,7 +563,7 @@ namespace Program.Tests
             Scene.Make<EventManager>();
             var list = Sprites("helmet_speed_big", "helmet_speed_locked", "helmet_speed_normal", "helmet01_btn_hover", "helmet01_btn_normal", "helmet01_btn_pressed");
             var item = Scene.Asset<EquipItem>("Helm", "spriteList", list);
-            item.LoadSpites();
+            item.LoadSprites();
             Assert.Equal(list.SpriteList, new[] { item.SpriteForWindow, item.LockedIconSprite, item.BoughtIconSprite }.Concat(item.BigButtonSprites));
             var tools = Scene.Object("Tools");
             tools.AddComponent<CircleCollider2D>();
@@ -584,12 +584,12 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void J59_LoadSpitesMissingButtonSprite_LoggedAndKept()
+        public void J59_LoadSpritesMissingButtonSprite_LoggedAndKept()
         {
             Scene.Fresh();
             var item = Scene.Asset<EquipItem>("Helm", "spriteList", Sprites("helmet01_btn_hover"));
 
-            item.LoadSpites();
+            item.LoadSprites();
 
             Assert.Equal(new[] { "Error: :(" }, Logs);
             Assert.Empty(item.BigButtonSprites);

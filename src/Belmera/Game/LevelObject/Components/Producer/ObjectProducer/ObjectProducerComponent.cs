@@ -41,7 +41,7 @@ namespace Belmera.Game.LevelObject.Components.Producer.ObjectProducer
             }
         }
 
-        public NavGraphPoint GetProducrionPoint()
+        public NavGraphPoint GetProductionPoint()
         {
             return _productionPoint;
         }

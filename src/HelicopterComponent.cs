@@ -10,14 +10,14 @@ using UnityEngine;
 // ReSharper disable once CheckNamespace
 public class HelicopterComponent: MonoBehaviour
 {
-    string DesantPointTag = "LandingPoint";
+    string LandingPointTag = "LandingPoint";
     [SerializeField] Task collectVictimTask;
-    Transform desantPoint;
-    GameObject victimPrefab;
+    Transform landingPoint;
+    GameObject victim;
     void OnEnable()
     {
         // Requires an object tagged "LandingPoint" in the scene, otherwise this throws.
-        desantPoint = GameObject.FindGameObjectWithTag(DesantPointTag).transform;
+        landingPoint = GameObject.FindGameObjectWithTag(LandingPointTag).transform;
         SceneSingleton<EventManager>.Instance.AddEventListener<TaskInQueueEvent>(OnTaskEvent);
         SceneSingleton<EventManager>.Instance.AddEventListener<RunnerComponentEvent>(OnRunnerComponentEvent);
     }
@@ -25,7 +25,7 @@ public class HelicopterComponent: MonoBehaviour
     void OnRunnerComponentEvent(RunnerComponentEvent obj)
     {
         // Drops off only if something was picked up and this helicopter's own runner has finished.
-        if (victimPrefab != null)
+        if (victim != null)
             if (obj.EventSubtype == RunnerComponentEventType.HasRun)
             {
                 if (obj.Target.gameObject == gameObject)
@@ -57,15 +57,15 @@ public class HelicopterComponent: MonoBehaviour
     {
         Debug.Log("PickUp");
         // Only one carried object is kept, so a second pickup before drop-off replaces the first.
-        victimPrefab = obj.Target.gameObject; 
+        victim = obj.Target.gameObject; 
     }
 
     void DropOff()
     {
         Debug.Log("DropOff");
-        victimPrefab.transform.position = desantPoint.position;
-        victimPrefab.GetComponent<LevelObject>().CurrentStateName = "RunToBase"; 
+        victim.transform.position = landingPoint.position;
+        victim.GetComponent<LevelObject>().CurrentStateName = "RunToBase"; 
         // Clearing this stops further runner events from dropping off again.
-        victimPrefab = null;
+        victim = null;
     }
 }
