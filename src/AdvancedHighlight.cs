@@ -39,7 +39,7 @@ public class AdvancedHighlight : Highlight
 
     private void HideAdvancedMaterial()
     {
-        if (_glow == true)
+        if (_glow)
         {
             ConcurrentGlows--;
             _glow = false;

@@ -41,8 +41,7 @@ public class Beholder : MonoBehaviour
         {
             return;
         }
-        var objState = levelObject.CurrentStateName;
-        if (objState == "Fire")
+        if (levelObject.CurrentStateName == "Fire")
         {
             // Targets are chosen once, when Fire begins. Units that become targets later are not
             // checked during this burst.

@@ -35,18 +35,17 @@ public class BonusesController : MonoBehaviour {
 
         // The persistent count is read as a flag: exactly 1 enables the 35% chance to reset a
         // cooldown after a bonus ends.
-        isLuckyCDReset = (int)profile.GetPersistentResourceCount(LUCKY_CD_RESET) == 1 ? true : false;
+        isLuckyCDReset = (int)profile.GetPersistentResourceCount(LUCKY_CD_RESET) == 1;
 
         // Every set except Empty gets an entry, so a set with no stored items is kept with
         // whatever count the profile returns.
         foreach (Set set in System.Enum.GetValues(typeof(Set))) {
             if (set != Set.Empty) {
-                int item_count = (int)profile.GetPersistentResourceCount(set.ToString());
-                this.equip.Add(set, item_count);
+                this.equip.Add(set, (int)profile.GetPersistentResourceCount(set.ToString()));
             }
         }
 
-        if ((Belmera.Utils.Singleton.SceneSingleton<Belmera.Game.Level.Level>.Instance.LevelConfig as Level.MegaraLevelConfig).IsBonus == true) {
+        if ((Belmera.Utils.Singleton.SceneSingleton<Belmera.Game.Level.Level>.Instance.LevelConfig as Level.MegaraLevelConfig).IsBonus) {
             antigoneBonusButton.SetActive(true);
         } else {
             // The normal pass runs first so its buttons are already active and cannot be picked
@@ -120,17 +119,17 @@ public class BonusesController : MonoBehaviour {
     }
 
     private void ScanBonuses (bool isLucky = false) {
-        foreach (KeyValuePair<Set, int> s_i in equip) {
+        foreach (KeyValuePair<Set, int> setCount in equip) {
             foreach (EquipSet set in equipTable.EquipSets) {
-                if (set.Set == s_i.Key) {
+                if (set.Set == setCount.Key) {
                     // Thresholds stack: 5 items enable the three-, four- and five-item bonuses.
-                    if (s_i.Value >= 3) {
+                    if (setCount.Value >= 3) {
                         EnableBonus(set.ThreeItems, isLucky);
                     }
-                    if (s_i.Value >= 4) {
+                    if (setCount.Value >= 4) {
                         EnableBonus(set.FourItems, isLucky);
                     }
-                    if (s_i.Value >= 5) {
+                    if (setCount.Value >= 5) {
                         EnableBonus(set.FiveItems, isLucky);
                     }
                     // Only the first table entry for a set is used.

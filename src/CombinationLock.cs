@@ -36,7 +36,7 @@ public class CombinationLock : MonoBehaviour
         solved = new bool[3];
     }
 
-    public void ChangeNumber(NumberSwitcher switcher, int num)
+    public void ChangeNumber(NumberSwitcher switcher, int number)
     {
         if (solved == null)
         {
@@ -49,10 +49,9 @@ public class CombinationLock : MonoBehaviour
 
         // The animation state name is built from the wheel and number; for example, wheel 2
         // showing 5 plays "wheel 2 rotate 5".
-        var s = $"wheel {i+1} rotate " + num;
-        animator.Play(s);
+        animator.Play($"wheel {i+1} rotate " + number);
 
-        solved[i] = (combination[i] == num);
+        solved[i] = (combination[i] == number);
 
         var count = 0;
         foreach(var sol in solved)

@@ -30,7 +30,7 @@ public class CycleResourceModifier : MonoBehaviour
     private void OnTaskEvent(TaskInQueueEvent taskEvent)
     {
         // Only completions of cycleLeverTask started by this object trigger the toggle.
-        if ((taskEvent.Target.Initiator as LevelObject) != levelObject)
+        if (taskEvent.Target.Initiator != levelObject)
         {
             return;
         }

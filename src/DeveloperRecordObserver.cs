@@ -20,10 +20,6 @@ public class DeveloperRecordObserver : MonoBehaviour
         // Assumes the level config is a MegaraLevelConfig; any other config gives null here.
         var config = SceneSingleton<Belmera.Game.Level.Level>.Instance.LevelConfig as Level.MegaraLevelConfig;
         var currentTime = SceneSingleton<Belmera.Game.Level.Level>.Instance.CurrentLevelTime;
-        if (config.DeveloperTime > currentTime)
-        {
-            return true;
-        }
-        return false;
+        return config.DeveloperTime > currentTime;
     }
 }

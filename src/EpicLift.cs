@@ -66,7 +66,7 @@ public class EpicLift : MonoBehaviour
         {
             isActivated = true;
             Debug.Log("Epic!");
-            ((SceneSingleton<Belmera.Game.Level.Level>.Instance as Level.MegaraLevel)).AddResources(resourceForTrigger, 1);
+            (SceneSingleton<Belmera.Game.Level.Level>.Instance as Level.MegaraLevel).AddResources(resourceForTrigger, 1);
             epicLevelObject.SetState();
             // Unsubscribes right away so no further state changes are handled.
             OnDestroy();

@@ -19,7 +19,7 @@ public class MetaTutorialArrowOnMap : MonoBehaviour
 
         // Active only with no equipment, a positive "tutorial" count and money of at least the
         // first item's price.
-        IsActive = profile.Equip.Count() == 0 && profile.GetPersistentResourceCount("tutorial") > 0 && !((int)profile.GetPersistentResourceCount("Money") < firstItem.Price);
+        IsActive = profile.Equip.Count() == 0 && profile.GetPersistentResourceCount("tutorial") > 0 && (int)profile.GetPersistentResourceCount("Money") >= firstItem.Price;
 
         gameObject.SetActive(IsActive);
         dialog.SetActive(IsActive);

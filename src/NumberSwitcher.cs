@@ -53,8 +53,7 @@ public class NumberSwitcher : MonoBehaviour
     
     private void CheckState()
     {
-	var objState = levelObject.CurrentStateName;
-	if (objState == incState)
+	if (levelObject.CurrentStateName == incState)
 		{
 			curNum++;
 			// Wraps around: with min 0 and max 9, going up from 9 gives 0.

@@ -10,8 +10,7 @@ public class SequenceSelector : MonoBehaviour
         {
             Debug.LogError("Incorrect animation direction on "+gameObject.name);
         }
-        Animator animator = GetComponent<Animator>();
-        animator.SetFloat("Direction", direction);
+        GetComponent<Animator>().SetFloat("Direction", direction);
     }
 
     [Header("Номер направления анимации")]

@@ -108,11 +108,8 @@ public class ShopWindow : MonoBehaviour
 
     private void UpdateButton()
     {
-        // The new SpriteState is replaced at once by the button's current state, so fields not set
-        // below keep their old values.
-        SpriteState spriteState = new SpriteState();
-
-        spriteState = button.spriteState;
+        // Starts from the button's current state, so fields not set below keep their old values.
+        SpriteState spriteState = button.spriteState;
         
         if (currentItem.IsBought)
         {

@@ -134,7 +134,7 @@ public class SlowableUnit : MonoBehaviour
         // rolls.
         if (isLuckyGum && UnityEngine.Random.Range(0, 100) < luckyChance)
         {
-            Debug.LogError($"{LUCKY_BUBBLE_GUM}");
+            Debug.LogError(LUCKY_BUBBLE_GUM);
         }
         else
         {

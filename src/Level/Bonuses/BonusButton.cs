@@ -224,7 +224,7 @@ namespace Level.Bonuses
             }
             else
             {
-                if (isPassiveCDReductionBonus == true)
+                if (isPassiveCDReductionBonus)
                 {
                     // With the perk, a 30 s cooldown fills after 27 s (30 × 0.9).
                     _image.fillAmount = _currentCooldown / (_cooldown * PASSIVE_CD_REDUCTION);
